@@ -1,0 +1,11 @@
+namespace LanneRia.Controls
+{
+    public enum DockablePanelLocation
+    {
+        Left,
+        Top,
+        Right,
+        Bottom,
+        Middle
+    }
+}

@@ -1,0 +1,7 @@
+namespace LanneRia.Controls
+{
+    public interface IMainMenu
+    {
+        IActionMenuItem AddActionMenuItem(string text);
+    }
+}

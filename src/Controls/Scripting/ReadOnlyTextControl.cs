@@ -1,0 +1,10 @@
+namespace LanneRia.Controls.Scripting
+{
+	public class ReadOnlyTextControl : TextControl
+	{
+		public ReadOnlyTextControl()
+		{
+			ReadOnly = true;
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace LanneRia.Controls
+{
+    public delegate void SubsetChangedDelegate();
+}

@@ -1,0 +1,6 @@
+namespace LanneRia.CustomControls
+{
+    using System.Windows.Forms;
+
+    public delegate void CustomMeasureItemEventHandler(object sender, MeasureItemEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace LanneRia.Forms
+{
+    public delegate void AllowNextPageDelegate(bool value, string page);
+}

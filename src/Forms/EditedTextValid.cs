@@ -1,0 +1,4 @@
+namespace LanneRia.Forms
+{
+    public delegate bool EditedTextValid(string editedText);
+}

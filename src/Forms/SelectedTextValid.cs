@@ -1,0 +1,4 @@
+namespace LanneRia.Forms
+{
+    public delegate bool SelectedTextValid(string selectedText);
+}
