@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using TelriRo;
 using TelriRo.Applications.Commands;
-using TelriRo.Applications.Configuration;
 using TelriRo.Collections.Specialized;
 using TelriRo.Resources;
 using LanneRia.Controls.ExtendedListView;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using TelriRo.Database;
 using TelriRo.Drawing;
 using LanneRia.CustomControls;
-using LanneRia.Resources;
 
 namespace LanneRia.Controls {
     public class ActionMainMenu : CustomMainMenu, IMainMenu {

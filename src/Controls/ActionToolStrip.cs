@@ -3,8 +3,8 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using LanneRia.CustomControls;
-using FranticX.Applications.Commands;
-using Action = FranticX.Applications.Commands.Action;
+using TelriRo.Applications.Commands;
+using Action = TelriRo.Applications.Commands.Action;
 
 namespace LanneRia.Controls
 {

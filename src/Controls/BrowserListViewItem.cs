@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.IO;
 
-using FranticX;
-using FranticX.IO;
-using FranticX.Units;
+using TelriRo;
+using TelriRo.IO;
+using TelriRo.Units;
 using LanneRia;
 using LanneRia.CustomControls;
 

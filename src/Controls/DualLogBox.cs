@@ -8,8 +8,6 @@ using TelriRo;
 using TelriRo.Collections.Specialized;
 using TelriRo.Diagnostics.Tracing;
 
-using TelriRo.Applications.Settings;
-using TelriRo.Exceptions;
 using TelriRo.Diagnostics.Reporting;
 using TelriRo.Resources;
 using LanneRia.Controls;

@@ -5,7 +5,6 @@ using System.Drawing.Imaging;
   
 using LanneRia.CustomControls;
 using LanneRia.Forms;
-using LanneRia.Resources;
 
 using TelriRo;
 using TelriRo.Applications.Commands;

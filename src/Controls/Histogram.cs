@@ -14,7 +14,6 @@ using TelriRo;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using LanneRia.CustomControls;
-using TelriRo.Mathematics.Geometry;
 using System.ComponentModel;
 
 namespace LanneRia.Controls

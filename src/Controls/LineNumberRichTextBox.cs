@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using LanneRia.Interfaces;
 using LanneRia.CustomControls;
 using TelriRo.Diagnostics.Profiling;
 using MouseEventHandler = System.Windows.Forms.MouseEventHandler;

@@ -39,9 +39,9 @@ namespace LanneRia.Controls
 
         private void InitializeComponent()
         {
-            TelriRo.Applications.Lists.ListViewOptions listViewOptions1 = new TelriRo.Applications.Lists.ListViewOptions();
+            LanneRia.Controls.ListViewOptions listViewOptions1 = new LanneRia.Controls.ListViewOptions();
             TelriRo.Applications.Lists.ColumnDefinition columnDefinition1 = new TelriRo.Applications.Lists.ColumnDefinition();
-            TelriRo.Applications.Lists.ListViewColumnDefinition listViewColumnDefinition1 = new TelriRo.Applications.Lists.ListViewColumnDefinition();
+            LanneRia.Controls.ListViewColumnDefinition listViewColumnDefinition1 = new LanneRia.Controls.ListViewColumnDefinition();
             this.m_contentPanel = new CustomPanel();
             this.m_controlsPanel = new CustomPanel();
             this.m_contentLabel = new CustomLabel();
@@ -108,7 +108,7 @@ namespace LanneRia.Controls
             listViewColumnDefinition1.Text = "ColumnHeader";
             listViewColumnDefinition1.Visible = false;
             listViewColumnDefinition1.Width = 140;
-            listViewOptions1.ColumnDefinitions = new TelriRo.Applications.Lists.ListViewColumnDefinition[] {
+            listViewOptions1.ColumnDefinitions = new LanneRia.Controls.ListViewColumnDefinition[] {
             listViewColumnDefinition1};
             listViewOptions1.SortColumnIndex = -1;
             listViewOptions1.SortColumnName = "";

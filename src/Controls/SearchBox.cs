@@ -5,8 +5,8 @@ using System.Drawing.Imaging;
 using System.ComponentModel;
 
 
-using FranticX.Drawing;
-using FranticX.Resources;
+using TelriRo.Drawing;
+using TelriRo.Resources;
 using LanneRia.CustomControls;
 
 
@@ -49,7 +49,7 @@ namespace LanneRia.Controls
 			// This call is required by the Windows.Forms Designer.
 			InitializeComponent();
 
-      m_clearImage  = BitmapUtils.PreprocessSmallIcon(FranticXResources.GetIcon("close_16.ico"));
+      m_clearImage  = BitmapUtils.PreprocessSmallIcon(TelriRoResources.GetIcon("close_16.ico"));
 
       m_clearImageContrast  = new Bitmap(16, 16, PixelFormat.Format32bppArgb);
       BitmapUtils.CopyBitmapData(m_clearImage, m_clearImageContrast);
@@ -60,7 +60,7 @@ namespace LanneRia.Controls
       BitmapUtils.CreateGreyedOutBitmap(m_clearImageDisabled, 64);
 
      
-      m_searchIcon.Image        = BitmapUtils.PreprocessSmallIcon(FranticXResources.GetIcon("srch_16.ico"));
+      m_searchIcon.Image        = BitmapUtils.PreprocessSmallIcon(TelriRoResources.GetIcon("srch_16.ico"));
       m_clearIcon.Image         = m_clearImageDisabled;
       m_clearIcon.Visible       = false;
 

@@ -4,7 +4,7 @@ using TelriRo.Applications;
 using TelriRo.Applications.Commands;
 using LanneRia.CustomControls;
 using System.Windows.Forms;
-using LanneRia.Interfaces;
+using LanneRia.Controls;
 using LanneRia.Utils;
 using System.Drawing;
 using Action = TelriRo.Applications.Commands.Action;

@@ -309,7 +309,7 @@ namespace LanneRia.CustomControls
 		{
 			if (Control.IsMnemonic(charCode, this.Text))
 			{
-				base.OnClick(EventArgs.Empty);
+				PerformClick();
 				return true;
 			}
 			return base.ProcessMnemonic(charCode);

@@ -9,6 +9,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
+using System.ComponentModel;
 using System.Drawing.Drawing2D;
 using TelriRo;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using LanneRia.CustomControls;
 
-using TelriRo.Windows.Serialization;
 
 namespace LanneRia.Forms
 {

@@ -8,7 +8,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using LanneRia.CustomControls;
-using FranticX.Resources;
+using TelriRo.Resources;
 
 namespace LanneRia.Forms
 {

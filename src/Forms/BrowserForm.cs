@@ -7,14 +7,14 @@ using System.Collections.Generic;
 
 using LanneRia.Controls;
 
-using StringUtilities = FranticX.String2;
-using PathUtilities = FranticX.IO.Path2;
-using FranticX;
-using FranticX.IO;
-using FranticX.Management.Network;
+using StringUtilities = TelriRo.String2;
+using PathUtilities = TelriRo.IO.Path2;
+using TelriRo;
+using TelriRo.IO;
+using TelriRo.Management.Network;
 
-using FranticX.Applications;
-using FranticX.Applications.Commands;
+using TelriRo.Applications;
+using TelriRo.Applications.Commands;
 
 using CustomMessageForm = LanneRia.Forms.CustomMessageForm;
 
@@ -178,12 +178,12 @@ namespace LanneRia.Forms
         public BrowserForm()
         {
             InitializeComponent();
-            m_backButton.Image = FranticX.Resources.FranticXResources.GetIcon("back_16.ico").ToBitmap();
-            m_forwardButton.Image = FranticX.Resources.FranticXResources.GetIcon("forwd_16.ico").ToBitmap();
-            m_upButton.Image = FranticX.Resources.FranticXResources.GetIcon("up_16.ico").ToBitmap();
-            m_newButton.Image = FranticX.Resources.FranticXResources.GetIcon("newfoldr_16.ico").ToBitmap();
-            m_toggleHiddenButton.Image = FranticX.Resources.FranticXResources.GetIcon("eyeX.ico").ToBitmap();
-            m_addBookmarkButton.Image = FranticX.Resources.FranticXResources.GetIcon("add_16.ico").ToBitmap();
+            m_backButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("back_16.ico").ToBitmap();
+            m_forwardButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("forwd_16.ico").ToBitmap();
+            m_upButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("up_16.ico").ToBitmap();
+            m_newButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("newfoldr_16.ico").ToBitmap();
+            m_toggleHiddenButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("eyeX.ico").ToBitmap();
+            m_addBookmarkButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("add_16.ico").ToBitmap();
 
             m_pathTextBox.AutoCompleteMode = AutoCompleteMode.Suggest;
             m_pathTextBox.AutoCompleteSource = AutoCompleteSource.FileSystem;
@@ -206,13 +206,13 @@ namespace LanneRia.Forms
 
             m_volumeListView.SmallImageList = new ImageList();
             //add icons to image list
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("home_16.ico"));
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("drive.ico"));
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("cd_16.ico"));
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("networkDrive.ico"));
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("machine.ico"));
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("desktop.ico"));
-            m_volumeListView.SmallImageList.Images.Add(FranticX.Resources.FranticXResources.GetIcon("foldrShortcut_16.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("home_16.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("drive.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("cd_16.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("networkDrive.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("machine.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("desktop.ico"));
+            m_volumeListView.SmallImageList.Images.Add(TelriRo.Resources.TelriRoResources.GetIcon("foldrShortcut_16.ico"));
 
             //build up the default file structure of the browser
             ListViewItem item1 = new ListViewItem();
@@ -276,9 +276,9 @@ namespace LanneRia.Forms
                 m_deleteBookmarkAction.Visible = false;
                 m_editBookmarkAction.Visible = false;
 
-                m_volumeListViewContextMenu.AddActionMenuItem(m_addBookmarkAction, FranticX.Resources.FranticXResources.GetIcon("add_16.ico").ToBitmap());
-                m_volumeListViewContextMenu.AddActionMenuItem(m_deleteBookmarkAction, FranticX.Resources.FranticXResources.GetIcon("del_16.ico").ToBitmap(), Keys.Delete);
-                m_volumeListViewContextMenu.AddActionMenuItem(m_editBookmarkAction, FranticX.Resources.FranticXResources.GetIcon("edit_16.ico").ToBitmap());
+                m_volumeListViewContextMenu.AddActionMenuItem(m_addBookmarkAction, TelriRo.Resources.TelriRoResources.GetIcon("add_16.ico").ToBitmap());
+                m_volumeListViewContextMenu.AddActionMenuItem(m_deleteBookmarkAction, TelriRo.Resources.TelriRoResources.GetIcon("del_16.ico").ToBitmap(), Keys.Delete);
+                m_volumeListViewContextMenu.AddActionMenuItem(m_editBookmarkAction, TelriRo.Resources.TelriRoResources.GetIcon("edit_16.ico").ToBitmap());
 
                 //attach the context menu to the quick access list
                 if (forceX11)
@@ -859,11 +859,11 @@ namespace LanneRia.Forms
             m_browserListView.ShowHidden = !m_browserListView.ShowHidden;
             if (m_browserListView.ShowHidden)
             {
-                m_toggleHiddenButton.Image = FranticX.Resources.FranticXResources.GetIcon("eye.ico").ToBitmap();
+                m_toggleHiddenButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("eye.ico").ToBitmap();
             }
             else
             {
-                m_toggleHiddenButton.Image = FranticX.Resources.FranticXResources.GetIcon("eyeX.ico").ToBitmap();
+                m_toggleHiddenButton.Image = TelriRo.Resources.TelriRoResources.GetIcon("eyeX.ico").ToBitmap();
             }
         }
 
@@ -1087,7 +1087,7 @@ namespace LanneRia.Forms
 
         #region Nested Classes
 
-        public class AddBookmarkAction : FranticX.Applications.Commands.Action
+        public class AddBookmarkAction : TelriRo.Applications.Commands.Action
         {
             private BrowserForm m_browserForm;
 
@@ -1103,7 +1103,7 @@ namespace LanneRia.Forms
             }
         }
 
-        public class EditBookmarkAction : FranticX.Applications.Commands.Action
+        public class EditBookmarkAction : TelriRo.Applications.Commands.Action
         {
             private BrowserForm m_browserForm;
 
@@ -1119,7 +1119,7 @@ namespace LanneRia.Forms
             }
         }
 
-        public class DeleteBookmarkAction : FranticX.Applications.Commands.Action
+        public class DeleteBookmarkAction : TelriRo.Applications.Commands.Action
         {
             private ListView m_volumeListView;
             private List<ListViewItem> m_bookmarkItems;

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using LanneRia.CustomControls;
-using LanneRia.Resources;
 
 namespace LanneRia.Forms {
     /// <summary>

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using LanneRia.CustomControls;
 
 using TelriRo.Resources;
-using TelriRo.Windows.Serialization;
 
 namespace LanneRia.Forms
 {

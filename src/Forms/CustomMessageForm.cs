@@ -12,8 +12,8 @@ using System.Windows.Forms;
 
 using LanneRia.CustomControls;
 using LanneRia.Controls;
-using FranticX;
-using FranticX.Resources;
+using TelriRo;
+using TelriRo.Resources;
 
 namespace LanneRia.Forms
 {
@@ -263,16 +263,16 @@ namespace LanneRia.Forms
 				case MessageBoxIcon.Question:
 					// The icon resource is turned into a bitmap because the PictureBox shows
 					// Images.
-					m_iconBox.Image = FranticXResources.GetIcon("question_48.ico").ToBitmap();
+					m_iconBox.Image = TelriRoResources.GetIcon("question_48.ico").ToBitmap();
 					break;
 				case MessageBoxIcon.Information:
-					m_iconBox.Image = FranticXResources.GetIcon("info_48.ico").ToBitmap();
+					m_iconBox.Image = TelriRoResources.GetIcon("info_48.ico").ToBitmap();
 					break;
 				case MessageBoxIcon.Warning:
-					m_iconBox.Image = FranticXResources.GetIcon("warning_48.ico").ToBitmap();
+					m_iconBox.Image = TelriRoResources.GetIcon("warning_48.ico").ToBitmap();
 					break;
 				case MessageBoxIcon.Error:
-					m_iconBox.Image = FranticXResources.GetIcon("cross_48.ico").ToBitmap();
+					m_iconBox.Image = TelriRoResources.GetIcon("cross_48.ico").ToBitmap();
 					break;
 				default:
 					// With no icon, the label moves to the icon's X of 8, and m_hideIcon makes
@@ -423,7 +423,7 @@ namespace LanneRia.Forms
 			this.Controls.Add(this.m_iconBox);
 			this.Controls.Add(this.m_label);
 			this.FormBorderStyle = FormBorderStyle.FixedDialog;
-			this.FormPosition = FranticX.Applications.Forms.FormPosition.Parent;
+			this.FormPosition = TelriRo.Applications.Forms.FormPosition.Parent;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
 			this.Name = "CustomMessageForm";

@@ -10,7 +10,6 @@ namespace LanneRia.Forms {
     using System;
     using System.Drawing;
     using System.Windows.Forms;
-    using TelriRo.Forms;
 
     public class DomainSelectionForm : OkCancelDialogForm {
         /// <summary>

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 
 using TelriRo;
 using TelriRo.Reflection;
-using TelriRo.Exceptions;
 using TelriRo.Collections;
 
 using TelriRo.Diagnostics.Reporting;

@@ -14,14 +14,14 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 
-using FranticX;
-using FranticX.Applications;
-using FranticX.Diagnostics.Reporting;
-using FranticX.Diagnostics.Reporting.Remote;
-using FranticX.Drawing;
-using FranticX.Resources;
-using FranticX.Text;
-using FranticX.Threading;
+using TelriRo;
+using TelriRo.Applications;
+using TelriRo.Diagnostics.Reporting;
+using TelriRo.Diagnostics.Reporting.Remote;
+using TelriRo.Drawing;
+using TelriRo.Resources;
+using TelriRo.Text;
+using TelriRo.Threading;
 
 using LanneRia.CustomControls;
 
@@ -71,7 +71,7 @@ namespace LanneRia.Forms
 
 			m_messageLabel.Text = String2.BuildString(applicationName, m_messageLabel.Text);
 
-			Bitmap _iconBitmap = FranticXResources.GetBitmap("warning.bmp");
+			Bitmap _iconBitmap = TelriRoResources.GetBitmap("warning.bmp");
 			// Magenta pixels of the warning bitmap become the form's back color so the icon blends
 			// into the dialog.
 			BitmapUtils.ReplaceColor(_iconBitmap, Color.Magenta, BackColor);
@@ -376,7 +376,7 @@ namespace LanneRia.Forms
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.VisibleChanged += new System.EventHandler(this.ErrorReportForm_VisibleChanged);
 			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ErrorReportForm_KeyDown);
-			this.FormPosition = FranticX.Applications.Forms.FormPosition.CenterParent;
+			this.FormPosition = TelriRo.Applications.Forms.FormPosition.CenterParent;
 			this.m_buttonPanel.ResumeLayout(false);
 			this.m_mainPanel.ResumeLayout(false);
 			((System.ComponentModel.ISupportInitialize)(this.m_iconBox)).EndInit();

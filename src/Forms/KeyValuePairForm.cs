@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CalvolorX;
+using TelriRo;
 using LanneRia.CustomControls;
 using LanneRia.Controls.Scripting;
 

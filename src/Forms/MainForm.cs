@@ -20,7 +20,6 @@ using TelriRo.Diagnostics;
 using TelriRo.Scripting;
 
 using LanneRia.CustomControls;
-using LanneRia.Forms.Scripting;
 
 namespace LanneRia.Forms
 {

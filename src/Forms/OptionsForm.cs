@@ -7,11 +7,11 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System.ComponentModel;
-using FranticX;
+using TelriRo;
 using LanneRia.CustomControls;
 using LanneRia.Controls;
-using FranticX.Applications.Forms;
-using FranticX.Applications.Controls;
+using TelriRo.Applications.Forms;
+using TelriRo.Applications.Controls;
 
 namespace LanneRia.Forms
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using LanneRia.Controls.Scripting;
 using LanneRia.CustomControls;
-using LanneRia.Resources;
 
 using TelriRo;
 using TelriRo.Applications;

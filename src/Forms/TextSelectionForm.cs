@@ -3,9 +3,9 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using FranticX;
-using FranticX.Collections;
-using FranticX.Collections.Specialized;
+using TelriRo;
+using TelriRo.Collections;
+using TelriRo.Collections.Specialized;
 
 namespace LanneRia.Forms
 {

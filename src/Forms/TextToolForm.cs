@@ -148,7 +148,7 @@ namespace LanneRia.Forms
 		{
 			InitializeComponent();
 
-		    var appManager = FranticX.Applications.ApplicationManager.GetBaseInstance();
+		    var appManager = TelriRo.Applications.ApplicationManager.GetBaseInstance();
 		    // Size.Empty means no size has been saved yet, so the designer's 592x570 client size
 		    // is kept.
 		    if (appManager != null && appManager.OptionsBase.TextToolFormSize != Size.Empty)
@@ -168,7 +168,7 @@ namespace LanneRia.Forms
 	    private void TextToolForm_FormClosing(object sender, FormClosingEventArgs e)
 	    {
             // Runs on every close, including Cancel, so the next TextToolForm opens at this size.
-            var appManager = FranticX.Applications.ApplicationManager.GetBaseInstance();
+            var appManager = TelriRo.Applications.ApplicationManager.GetBaseInstance();
             if (appManager != null)
             {
                 appManager.OptionsBase.TextToolFormSize = Size;

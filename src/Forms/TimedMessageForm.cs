@@ -8,9 +8,9 @@
  */
 using System;
 using System.Windows.Forms;
-using FranticX;
-using FranticX.Applications.Forms;
-using FranticX.Applications.MessageBoxes;
+using TelriRo;
+using TelriRo.Applications.Forms;
+using TelriRo.Applications.MessageBoxes;
 using LanneRia.Controls;
 using LanneRia.CustomControls;
 
@@ -261,9 +261,9 @@ namespace LanneRia.Forms
 		{
 			m_remainingSeconds--;
 
-			m_timerDisplay.Text = FranticX.String2.BuildString("Closing in ", m_remainingSeconds.ToString(), " seconds...");
+			m_timerDisplay.Text = TelriRo.String2.BuildString("Closing in ", m_remainingSeconds.ToString(), " seconds...");
 
-			if(m_remainingSeconds < 0)
+			if(m_remainingSeconds <= 0)
 			{
 				m_timer.Enabled = false;
 				this.Close();
@@ -276,8 +276,7 @@ namespace LanneRia.Forms
 			if(this.Visible)
 			{
 				// Rounds the display time to whole seconds, with a minimum of 1. For 5 seconds the
-				// label shows 4, 3, 2, 1 and 0 on successive ticks, and the sixth tick closes the
-				// form.
+				// label shows 4, 3, 2 and 1 on successive ticks, and the fifth tick closes the form.
 				m_remainingSeconds = Math.Max(1, (int)Math.Round(m_displayTime.TotalSeconds));
 				m_timer.Enabled = true;
 			}

@@ -23,12 +23,12 @@ namespace LanneRia.Forms
 
 		private void TopMostMessageForm_Shown(object sender, EventArgs e)
 		{
-			if (m_isTopMost) TopMost = true;
+			TopMost = m_isTopMost;
 		}
 
 		private void TopMostMessageForm_Load(object sender, EventArgs e)
 		{
-			if (m_isTopMost) TopMost = true;
+			TopMost = m_isTopMost;
 		}
 
 		/// <summary>

@@ -335,7 +335,7 @@ namespace LanneRia.Forms
 		this.ShowInTaskbar = true;
 		this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 		this.Text = "Wizard Form";
-		this.FormPosition = FranticX.Applications.Forms.FormPosition.CenterParent;
+		this.FormPosition = TelriRo.Applications.Forms.FormPosition.CenterParent;
 		this.FormClosing += new FormClosingEventHandler(this.WizardForm_FormClosing);
 		this.m_buttonPanel.ResumeLayout(false);
 		this.m_mainPanel.ResumeLayout(false);

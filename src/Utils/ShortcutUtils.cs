@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Text;
 
 using LanneRia.Controls;
+using LanneRia.CustomControls;
 
 namespace LanneRia.Utils
 {

@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using TelriRo.Win32;
 
 namespace LanneRia.Controls.ExtendedListView
 {

@@ -568,7 +568,7 @@ namespace LanneRia.Controls.Scripting
 				controlItem.Minimum,
 				controlItem.Maximum,
                 controlItem.DecimalPlaces,
-				controlItem.Increment );
+				controlItem.Increment, -1, -1 );
 
 			// We need to add an event handler so that we know when the user has changed any of the controls
 			//  on this AutoScriptControl.  This way, if someone edits a property of this object,

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using LanneRia.CustomControls;
-using LanneRia.Resources;
 using TelriRo.Drawing;
 using TelriRo.Scripting;
 using TelriRo;

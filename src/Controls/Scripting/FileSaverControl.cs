@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using TelriRo.Win32;
 using LanneRia.Forms;
 using LanneRia.CustomControls;
 using TelriRo.Scripting;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 
-using CalvolorX;
-using CalvolorX.Scripting;
+using TelriRo;
+using TelriRo.Scripting;
 
 using LanneRia.CustomControls;
 using LanneRia.Forms;

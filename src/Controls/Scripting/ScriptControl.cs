@@ -8,8 +8,8 @@ using TelriRo;
 using TelriRo.Reflection;
 using TelriRo.Scripting;
 using TelriRo.Applications.Commands;
+using Action = TelriRo.Applications.Commands.Action;
 
-using LanneRia.Applications.Commands;
 using LanneRia.CustomControls;
 
 namespace LanneRia.Controls.Scripting

@@ -7,13 +7,13 @@ using LanneRia.CustomControls;
 
 namespace LanneRia.Controls.Scripting
 {
-	public class SeparatorControl : CustomUserControl, FranticX.Scripting.IScriptControl
+	public class SeparatorControl : CustomUserControl, TelriRo.Scripting.IScriptControl
 	{
 		private   System.ComponentModel.IContainer components;
 		private   CustomLabel                      m_textLabel;
 
 		#region Events
-		  private FranticX.Scripting.ValueModifiedDelegate     m_valueModified                  = null;
+		  private TelriRo.Scripting.ValueModifiedDelegate     m_valueModified                  = null;
 		#endregion
 
 
@@ -70,7 +70,7 @@ namespace LanneRia.Controls.Scripting
     }
 
     #region Direct Members
-    public event FranticX.Scripting.ValueModifiedDelegate ValueModified
+    public event TelriRo.Scripting.ValueModifiedDelegate ValueModified
     {
         add { lock ( this ) { m_valueModified       += value; } }
         remove { lock ( this ) { m_valueModified       -= value; } }
@@ -87,11 +87,11 @@ namespace LanneRia.Controls.Scripting
 
     public  bool                AllowResize                           { get { return true; } }
 
-    System.Drawing.Size FranticX.Scripting.IScriptControl.Size        { get { return Size; } set { Size = value; } }
-    System.Drawing.Point FranticX.Scripting.IScriptControl.Location   { get { return Location; } set { Location = value; } }
-    int FranticX.Scripting.IScriptControl.TabIndex                    { get { return TabIndex; } set { TabIndex = value; } }
-    string FranticX.Scripting.IScriptControl.Name                     { get { return Name; } set { Name = value; } }
-    bool FranticX.Scripting.IScriptControl.Enabled                    { get { return Enabled; } set { Enabled = value; } }
+    System.Drawing.Size TelriRo.Scripting.IScriptControl.Size        { get { return Size; } set { Size = value; } }
+    System.Drawing.Point TelriRo.Scripting.IScriptControl.Location   { get { return Location; } set { Location = value; } }
+    int TelriRo.Scripting.IScriptControl.TabIndex                    { get { return TabIndex; } set { TabIndex = value; } }
+    string TelriRo.Scripting.IScriptControl.Name                     { get { return Name; } set { Name = value; } }
+    bool TelriRo.Scripting.IScriptControl.Enabled                    { get { return Enabled; } set { Enabled = value; } }
 
     #endregion
 	}

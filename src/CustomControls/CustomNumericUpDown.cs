@@ -1,0 +1,96 @@
+/*
+ * A numeric up-down box that follows the shared appearance settings, or a per-instance options
+ * object, in the same way as CustomTextBox: every paint message first checks the back and fore
+ * colours, assigns a stale one and drops that paint. The up-down control hands both colours on to
+ * its inner edit box. A read-only box takes the control colours, an editable one the window
+ * colours. Nothing else is changed, so derived boxes (TimePicker, RangeControl) may override the
+ * usual NumericUpDown members.
+ */
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using TelriRo;
+
+namespace LanneRia.CustomControls
+{
+    public class CustomNumericUpDown : NumericUpDown
+    {
+        private const int WM_PAINT = 0x000F;
+
+        /// <summary>
+        /// When non-null, this is used for colours instead of the manager's shared options.
+        /// </summary>
+        private CustomControlOptions m_controlOptionsOverride = null;
+
+        public CustomNumericUpDown()
+        {
+            if (Environment2.IsWindows7OrLater)
+            {
+                Font = SystemFonts.DialogFont;
+            }
+            else
+            {
+                Font = SystemFonts.IconTitleFont;
+            }
+        }
+
+        /// <summary>
+        /// Hidden from the designer and not serialized, so the system font set in the constructor
+        /// is not written into form code.
+        /// </summary>
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [EditorBrowsable(EditorBrowsableState.Never)]
+        [Browsable(false)]
+        public override Font Font
+        {
+            get
+            {
+                return base.Font;
+            }
+            set
+            {
+                base.Font = value;
+            }
+        }
+
+        public CustomControlOptions ControlOptionsOverride
+        {
+            get
+            {
+                return m_controlOptionsOverride;
+            }
+            set
+            {
+                m_controlOptionsOverride = value;
+            }
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WM_PAINT)
+            {
+                CustomControlManager manager = CustomControlManager.GetInstance();
+                CustomControlOptions options = m_controlOptionsOverride != null ? m_controlOptionsOverride : manager.CustomControlOptions;
+
+                Color backColor = ReadOnly ? options.ControlColor : options.WindowColor;
+                Color foreColor = ReadOnly ? options.ControlTextColor : options.WindowTextColor;
+
+                // Assigning a colour repaints, so this message is dropped; painting goes ahead
+                // once both colours are right.
+                if (BackColor != backColor)
+                {
+                    BackColor = backColor;
+                    return;
+                }
+
+                if (ForeColor != foreColor)
+                {
+                    ForeColor = foreColor;
+                    return;
+                }
+            }
+
+            base.WndProc(ref m);
+        }
+    }
+}

@@ -1,0 +1,68 @@
+/*
+ * A track bar that follows the shared appearance settings, or a per-instance options object. On
+ * every paint message it checks its colours: the back colour is taken from the parent, so the bar
+ * blends into the panel it sits on (the control colour when it has no parent or a see-through
+ * one), and the fore colour is the control text colour. A stale colour is assigned and that paint
+ * is dropped, as in the other Custom* controls.
+ */
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace LanneRia.CustomControls
+{
+    public class CustomTrackBar : TrackBar
+    {
+        private const int WM_PAINT = 0x000F;
+
+        /// <summary>
+        /// When non-null, this is used for colours instead of the manager's shared options.
+        /// </summary>
+        private CustomControlOptions m_controlOptionsOverride = null;
+
+        public CustomTrackBar()
+        {
+        }
+
+        public CustomControlOptions ControlOptionsOverride
+        {
+            get
+            {
+                return m_controlOptionsOverride;
+            }
+            set
+            {
+                m_controlOptionsOverride = value;
+            }
+        }
+
+        protected override void WndProc(ref Message m)
+        {
+            if (m.Msg == WM_PAINT)
+            {
+                CustomControlManager manager = CustomControlManager.GetInstance();
+                CustomControlOptions options = m_controlOptionsOverride != null ? m_controlOptionsOverride : manager.CustomControlOptions;
+
+                // A track bar cannot take a see-through back colour, so a transparent parent
+                // falls back to the control colour.
+                Color backColor = (Parent != null && Parent.BackColor.A == 255) ? Parent.BackColor : options.ControlColor;
+                Color foreColor = options.ControlTextColor;
+
+                // Assigning a colour repaints, so this message is dropped; painting goes ahead
+                // once both colours are right.
+                if (BackColor != backColor)
+                {
+                    BackColor = backColor;
+                    return;
+                }
+
+                if (ForeColor != foreColor)
+                {
+                    ForeColor = foreColor;
+                    return;
+                }
+            }
+
+            base.WndProc(ref m);
+        }
+    }
+}
