@@ -57,7 +57,7 @@ namespace Example
 
         static void Print(string name, object value)
         {
-            Console.WriteLine(name + ": " + value);
+            Console.WriteLine(name + ": " + (value as string == "" ? "(none)" : value));
         }
 
         static void Message(MainForm main)
@@ -95,7 +95,7 @@ namespace Example
             Print("text", main.ShowSimpleTextForm("Enter some text:", "Text", "", out text) ? text : "cancelled");
             SimpleTextForm form = new SimpleTextForm(input => input.Trim().Length > 0 && char.IsLetter(input.Trim()[0]));
             form.Text = "Simple text";
-            form.LabelText = "A name that starts with a letter:";
+            form.LabelText = "Name:";
             Print("simple text", form.ShowDialog() == DialogResult.OK ? form.EditableText : "cancelled");
         }
 

@@ -20,6 +20,34 @@ namespace LanneRia.CustomControls
 			// Always the primary screen's area, whichever screen the form is on.
 			return Screen.PrimaryScreen.WorkingArea;
 		}
+		// On Mono each DialogResult set and each Close() closes a modal form at once, so one click
+		// can run the closing checks several times; after a refusal the rest of that click is
+		// refused quietly, and the cleared DialogResult keeps the dialog open as on Windows.
+		private bool m_closeRefused = false;
+		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+		{
+			if (m_closeRefused)
+			{
+				e.Cancel = true;
+				return;
+			}
+			base.OnClosing(e);
+		}
+		protected override void OnFormClosing(FormClosingEventArgs e)
+		{
+			if (m_closeRefused)
+			{
+				e.Cancel = true;
+				return;
+			}
+			base.OnFormClosing(e);
+			if (e.Cancel)
+			{
+				m_closeRefused = true;
+				DialogResult = DialogResult.None;
+				BeginInvoke((MethodInvoker)delegate { m_closeRefused = false; });
+			}
+		}
 		private void CustomForm_Load(object sender, EventArgs e)
 		{
 			CustomControlManager controlManager = CustomControlManager.GetInstance();

@@ -149,8 +149,13 @@ namespace LanneRia.Forms
 
 		private void m_okButton_Click(object sender, EventArgs e)
 		{
-			DialogResult = DialogResult.OK;
-			Close();
+			// The button's own DialogResult already closes a modal dialog; setting it again would
+			// run the closing checks a second time on Mono, which closes at each set.
+			if (!Modal)
+			{
+				DialogResult = DialogResult.OK;
+				Close();
+			}
 		}
 
 		private void m_cancelButton_Click(object sender, EventArgs e)
