@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -10,7 +11,7 @@ namespace LanneRia.Tests
 {
     /// <summary>
     /// Runs a piece of UI code on its own STA thread and answers the dialogs it opens, as a user
-    /// would: every 150 ms the next answer is given the topmost visible form.
+    /// would: every 250 ms the next answer is given the topmost visible form.
     /// </summary>
     public static class Ui
     {
@@ -21,7 +22,7 @@ namespace LanneRia.Tests
             var thread = new Thread(() =>
             {
                 var queue = new Queue<Action<Form>>(answers);
-                var timer = new System.Windows.Forms.Timer { Interval = 150 };
+                var timer = new System.Windows.Forms.Timer { Interval = 250 };
                 timer.Tick += (s, e) =>
                 {
                     Form top = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible);
@@ -29,15 +30,20 @@ namespace LanneRia.Tests
                     {
                         return;
                     }
-                    try
+                    // Posted, so that a dialog the answer opens runs its own loop outside this tick.
+                    Action<Form> answer = queue.Dequeue();
+                    top.BeginInvoke((MethodInvoker)delegate
                     {
-                        queue.Dequeue()(top);
-                    }
-                    catch (Exception ex)
-                    {
-                        error = error ?? ex;
-                        top.Close();
-                    }
+                        try
+                        {
+                            answer(top);
+                        }
+                        catch (Exception ex)
+                        {
+                            error = error ?? ex;
+                            top.Close();
+                        }
+                    });
                 };
                 timer.Start();
                 try
@@ -94,6 +100,17 @@ namespace LanneRia.Tests
         public static void Click(Form form, string text)
         {
             ((IButtonControl)Find<Control>(form, b => b is IButtonControl && b.Text.Replace("&", "") == text && b.Visible)).PerformClick();
+        }
+
+        /// <summary>A control that the form keeps in a private field.</summary>
+        public static T Get<T>(object owner, string field)
+        {
+            Type type = owner.GetType();
+            while (type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance) == null)
+            {
+                type = type.BaseType;
+            }
+            return (T)type.GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
         }
 
         public static void Type(Control box, string text)
