@@ -146,7 +146,7 @@ namespace Example
         {
             MappedPathForm form = new MappedPathForm(new List<string> { "/data" });
             MappedOSPath path = form.ShowDialog() == DialogResult.OK ? form.MappedPath : null;
-            Print("mappath", path == null ? "cancelled" : string.Join(" | ", path.WindowsPath, path.LinuxPath, path.MacPath, path.CaseSensitive, path.RegularExpression));
+            Print("mappath", path == null ? "cancelled" : string.Join(" | ", path.Path, path.WindowsPath, path.LinuxPath, path.MacPath, path.CaseSensitive, path.RegularExpression));
         }
 
         static void Domains(MainForm main)
