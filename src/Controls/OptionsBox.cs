@@ -240,7 +240,8 @@ namespace LanneRia.Controls
 
         public object GetObject(string name)
         {
-            return this.m_options[name];
+            AutoScriptControl scriptControl = this.m_options[name] as AutoScriptControl;
+            return scriptControl != null ? scriptControl.GetObject() : this.m_options[name];
         }
 
         public void SetSelection(string name)

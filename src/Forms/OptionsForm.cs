@@ -60,7 +60,7 @@ namespace LanneRia.Forms
 			m_optionsBox.AddComponent(name, component, imageIndex);
 		}
 		/// <summary>
-		/// Returns whatever the box holds under name; the form keeps no copy.
+		/// Returns the object added under name (for a component, the component); the form keeps no copy.
 		/// </summary>
 		public object GetObject(string name)
 		{

@@ -75,7 +75,11 @@ namespace LanneRia.Forms {
                 parentForm = (Form)(Object)manager.MainForm;
             }
 
-            base.ShowDialog( parentForm );
+            if( modal ) {
+                base.ShowDialog( parentForm );
+            } else {
+                Show( parentForm );
+            }
         }
 
         /// <summary>

@@ -112,12 +112,13 @@ namespace LanneRia.Forms
 			m_nextButton.Enabled = pageItem.Valid;
 		}
 
-		protected void SavePageContents(WizardPage page)
+		protected bool SavePageContents(WizardPage page)
 		{
 			// Only AutoScriptControl pages get CanClose(DialogResult.OK), and it runs when the
-			// user leaves the page in either direction.
+			// user leaves the page in either direction or finishes; false keeps the page on screen.
 			if (page.Control is AutoScriptControl)
-				((AutoScriptControl)page.Control).CanClose(DialogResult.OK);
+				return ((AutoScriptControl)page.Control).CanClose(DialogResult.OK);
+			return true;
 		}
 
 		protected void DisplayNextPage()
@@ -127,7 +128,8 @@ namespace LanneRia.Forms
 			if ((m_currentPage >= 0) && (m_currentPage < m_wizardItems.Count))
 			{
 				pageItem = m_wizardItems[m_currentPage];
-				SavePageContents(pageItem);
+				if (!SavePageContents(pageItem))
+					return;
 			}
 
 			m_currentPage++;
@@ -163,7 +165,8 @@ namespace LanneRia.Forms
 			if ((m_currentPage >= 0) && (m_currentPage < m_wizardItems.Count))
 			{
 				pageItem = m_wizardItems[m_currentPage];
-				SavePageContents(pageItem);
+				if (!SavePageContents(pageItem))
+					return;
 			}
 
 			m_currentPage--;
@@ -354,6 +357,8 @@ namespace LanneRia.Forms
 				if (result == DialogResult.No)
 					e.Cancel = true;
 			}
+			else if (DialogResult == DialogResult.OK && !SavePageContents(m_wizardItems[m_currentPage]))
+				e.Cancel = true;
 		}
 
 		private void m_backButton_Click(object sender, EventArgs e)
@@ -363,9 +368,9 @@ namespace LanneRia.Forms
 
 		private void m_nextButton_Click(object sender, EventArgs e)
 		{
-			// When the button carries DialogResult.OK (Finish), the click has already set the
-			// form's result, so the wizard never advances past the last page.
-			if (DialogResult == DialogResult.None)
+			// When the button carries DialogResult.OK (Finish), the click closes the form instead
+			// (WizardForm_FormClosing saves the page), so the wizard never advances past the last page.
+			if (m_nextButton.DialogResult == DialogResult.None)
 				DisplayNextPage();
 		}
 

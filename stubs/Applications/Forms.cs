@@ -53,7 +53,18 @@ namespace TelriRo.Applications.Forms
         bool TopMost { get; set; }
     }
 
+    // The options dialog a host fills with pages before MainForm.ShowOptionsForm shows it.
     public interface IOptionsForm
     {
+        void SetLargeImageList(System.Windows.Forms.ImageList imageList);
+        void SetSmallImageList(System.Windows.Forms.ImageList imageList);
+        void AddLargeImage(Image image);
+        void AddSmallImage(Image image);
+        void AddObject(string name, object obj);
+        void AddObject(string name, object obj, int imageIndex);
+        void AddComponent(string name, TelriRo.Applications.Controls.IOptionsFormControl component);
+        void AddComponent(string name, TelriRo.Applications.Controls.IOptionsFormControl component, int imageIndex);
+        object GetObject(string name);
+        void SetSelection(string name);
     }
 }

@@ -22,7 +22,7 @@ namespace TelriRo.Scripting
         private readonly decimal m_increment;
         private bool m_valueModified;
 
-        // An empty displayName makes the label the property name.
+        // An empty displayName makes the label the property name; null items become an empty array.
         public AutoScriptControlItem(string name, string controlType, string displayName, string description,
             string category, int displayOrder, int categoryOrder, object initialValue, string filter,
             string[] items, decimal minValue, decimal maxValue, int decimalPlaces, decimal increment)
@@ -36,7 +36,7 @@ namespace TelriRo.Scripting
             m_categoryOrder = categoryOrder;
             m_value = initialValue;
             m_filter = filter;
-            m_items = items;
+            m_items = items ?? new string[0];
             m_minimum = minValue;
             m_maximum = maxValue;
             m_decimalPlaces = decimalPlaces;

@@ -165,6 +165,9 @@ namespace LanneRia.Controls.Scripting
 				this.SuspendLayout();
 
 				m_mainPanel.Controls.Clear();
+				m_nameControlPairs.Clear();
+				m_nameControlItemPairs.Clear();
+				m_categories.Clear();
 				m_obj = obj;
 				if( m_obj != null )
 				{
@@ -191,7 +194,7 @@ namespace LanneRia.Controls.Scripting
                             string category = "";
                             int displayOrder = Int32.MaxValue;
                             int categoryOrder = Int32.MaxValue;
-                            object initialValue = propInfo.GetValue(obj, null).ToString();
+                            object initialValue = Convert.ToString(propInfo.GetValue(obj, null));
                             string filter = "";
                             string[] items = null;
                             decimal minValue = decimal.MinValue;
@@ -480,7 +483,7 @@ namespace LanneRia.Controls.Scripting
         /// <returns></returns>
         public bool CanClose(DialogResult dialogResult)
         {
-            if (m_obj != null)
+            if (m_obj != null && dialogResult == DialogResult.OK)
             {
                 // For each property of the current object
                 foreach (PropertyInfo propInfo in m_obj.GetType().GetProperties())
@@ -495,6 +498,8 @@ namespace LanneRia.Controls.Scripting
                             {
                                 value = Enum.Parse(propInfo.PropertyType, ((object)m_nameControlItemPairs[propInfo.Name].Value).ToString());
                             }
+                            else if (propInfo.PropertyType.IsSubclassOf(typeof(Enum2)))
+                                value = Enum2.Parse(propInfo.PropertyType, ((object)m_nameControlItemPairs[propInfo.Name].Value).ToString());
                             else
                                 value = Convert.ChangeType(m_nameControlItemPairs[propInfo.Name].Value, propInfo.PropertyType);
 

@@ -77,7 +77,7 @@ namespace LanneRia.Controls.Scripting
       }
       set
       {
-        this.SelectedItem = value;
+        this.SelectedItem = value is bool ? value.ToString() : value;
       }
     }
 

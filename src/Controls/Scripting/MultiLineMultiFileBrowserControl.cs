@@ -76,7 +76,7 @@ namespace LanneRia.Controls.Scripting
                     }
                     else
                     {
-                        str = new string[] { fileBrowser.SelectedPath };
+                        str = fileBrowser.SelectedPaths;
                     }
                 }
                 else

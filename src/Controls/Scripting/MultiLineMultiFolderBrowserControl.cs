@@ -80,6 +80,11 @@ namespace LanneRia.Controls.Scripting
 						MessageBoxIcon.Question
 					);
 
+					if (dialogResult == DialogResult.Cancel)
+					{
+						return;
+					}
+
 					if (dialogResult == DialogResult.Yes)
 					{
 						currentPaths.AddRange(folderBrowserForm.SelectedPaths);

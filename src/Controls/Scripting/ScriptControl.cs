@@ -740,7 +740,7 @@ namespace LanneRia.Controls.Scripting
         #region Radio Control
         private void RadioControl_CheckChanged(RadioControl sender)
         {
-            if (m_radioControlGroups.ContainsKey(sender.TheFilter))
+            if (m_radioControlGroups.ContainsKey(sender.TheFilter) && (bool)sender.TheValue)
             {
                 List<RadioControl> radioControlGroup = m_radioControlGroups[sender.TheFilter];
                 foreach (RadioControl r in radioControlGroup)
