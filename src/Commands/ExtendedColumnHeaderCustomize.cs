@@ -72,26 +72,28 @@ namespace LanneRia.Commands
             {
                 StringCollection2 sc = new StringCollection2(form.SelectedItems);
 
-                //Turn on the visibility of the selected columns
-                for(int cnt = 0; cnt < m_listView.ExtendedColumns.CountTotal; cnt++)
+                //Turn on the visibility of the selected columns, placing them in the chosen order
+                for (int index = 0; index < sc.Count; index++)
                 {
-                    int index = sc.IndexOf(m_listView.ExtendedColumns[cnt].Text, true);
-
-                    if (index >= 0)
+                    for (int cnt = 0; cnt < m_listView.ExtendedColumns.CountTotal; cnt++)
                     {
-                        m_listView.ExtendedColumns[cnt].Visible = true;
-
-                        if (index < m_listView.ExtendedColumns.CountVisible)
+                        if (String.Compare(m_listView.ExtendedColumns[cnt].Text, sc[index], true) == 0)
                         {
+                            m_listView.ExtendedColumns[cnt].Visible = true;
+
                             //Keep the column width across the move.
                             int width = m_listView.ExtendedColumns[cnt].Width;
                             m_listView.ExtendedColumns.MoveColumn(m_listView.ExtendedColumns[cnt], index);
                             m_listView.ExtendedColumns[cnt].Width = width;
                         }
                     }
-                    else
+                }
+
+                //Turn off the visiblity of the unselected columns
+                for (int cnt = 0; cnt < m_listView.ExtendedColumns.CountTotal; cnt++)
+                {
+                    if (sc.IndexOf(m_listView.ExtendedColumns[cnt].Text, true) < 0)
                     {
-                        //Turn off the visiblity of the unselected columns
                         m_listView.ExtendedColumns[cnt].Visible = false;
                     }
                 }

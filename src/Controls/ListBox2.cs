@@ -166,8 +166,12 @@ namespace LanneRia.Controls
 				}
 			}
 
+			// Handled keeps Mono's list box from also taking the key as a search letter (Ctrl+C
+			// would also select the next item that starts with C).
 			if ( !handled )
 				base.OnKeyDown( e );
+			else
+				e.Handled = true;
 		}
 
 		private void ListBox2_MouseUp( object sender, MouseEventArgs e )

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Reflection;
 using TelriRo;
 using TelriRo.Applications;
 using TelriRo.Applications.Commands;
@@ -31,6 +32,17 @@ namespace LanneRia.Controls
 				m_parent.DefWndProc( ref message );
 				
 				IntPtr ptr = message.Result;
+				
+				// Mono answers no LVM_GETHEADER: its header is a control of its own, kept in the
+				// ListView's header_control field.
+				if ( ptr == IntPtr.Zero )
+				{
+					Control header = typeof( ListView ).GetField( "header_control", BindingFlags.Instance | BindingFlags.NonPublic )?.GetValue( m_parent ) as Control;
+					if ( header != null )
+					{
+						ptr = header.Handle;
+					}
+				}
 				
 				AssignHandle( ptr );
 			}

@@ -461,9 +461,10 @@ namespace LanneRia.Controls
 			StringBuilder data = new StringBuilder	( );
 			data.Append( sender.Name );
 			
+			// One line per item, so an item's text may hold commas.
 			foreach( ExtendedListViewItem item in sender.SelectedItems )
 			{
-				data.Append( "," + item.Text );
+				data.Append( "\n" + item.Text );
 			}
 
 			return data.ToString( );
@@ -541,7 +542,7 @@ namespace LanneRia.Controls
 			if( e.Data.GetDataPresent( typeof( string ) ) )
 			{
 				string data			= ( string ) e.Data.GetData( typeof( string ) );
-				int dataIndex		= data.IndexOf( ',' );
+				int dataIndex		= data.IndexOf( '\n' );
 
 				if( dataIndex != -1 )
 				{
@@ -722,7 +723,7 @@ namespace LanneRia.Controls
 			}
 
 			string data		= ( string ) e.Data.GetData( typeof( string ) );
-			string[] args	= String2.ToArray( data, new char[] { ',' } );
+			string[] args	= String2.ToArray( data, new char[] { '\n' } );
 
 			if( receiverIsSorted )
 			{
@@ -832,7 +833,11 @@ namespace LanneRia.Controls
 					
 						foreach( ExtendedListViewItem preProcessedItem in receiver.SelectedItems )
 						{
-							selectedItems.Add( ( ExtendedListViewItem ) preProcessedItem.Clone( ) );
+							// Mono's ListViewItem.Clone gives a plain ListViewItem, so the copy is made here.
+							ExtendedListViewItem copy	= new ExtendedListViewItem( preProcessedItem.Text );
+							copy.BackColor				= preProcessedItem.BackColor;
+							copy.ForeColor				= preProcessedItem.ForeColor;
+							selectedItems.Add( copy );
 						}
 
 						for( int i = selectedItems.Count - 1; i >= 0; i-- )
@@ -909,17 +914,14 @@ namespace LanneRia.Controls
 			foreach( ExtendedListViewItem selectedItem in selectedItems.SelectedItems )
 			{
 				string text					= selectedItem.Text;
-				string[]  toks				= String2.ToArray( text, new char[] { '{', '}' } );
-				string p1					= toks[0];
-
-				ExtendedListViewItem item	= unselectedItems.Items.Add( p1 );
+				ExtendedListViewItem item	= unselectedItems.Items.Add( text );
 				item.BackColor				= ccm.CustomControlOptions.WindowColor;
 				item.ForeColor				= ccm.CustomControlOptions.WindowTextColor;
 				newItems.Add				( item );
 
 				foreach( ExtendedListViewItem selectedListViewItem in selectedItems.Items )
 				{
-					if( string.Compare( selectedListViewItem.Text, p1, true ) == 0 )
+					if( string.Compare( selectedListViewItem.Text, text, true ) == 0 )
 					{
 						itemsToRemove.Add( selectedListViewItem );
 						break;

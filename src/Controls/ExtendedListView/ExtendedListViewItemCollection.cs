@@ -249,7 +249,7 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <param name="imageIndex">The image index of the item to add.</param>
 		public ExtendedListViewItem Add(string key, string text, int imageIndex)
 		{
-			return Add(new ExtendedListViewItem(text, imageIndex));
+			return Add(new ExtendedListViewItem(text, imageIndex) { Name = key });
 		}
 
 		/// <summary>
@@ -260,7 +260,7 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <param name="imageKey">The image key of the item to add.</param>
 		public ExtendedListViewItem Add(string key, string text, string imageKey)
 		{
-			return Add(new ExtendedListViewItem(text, imageKey));
+			return Add(new ExtendedListViewItem(text, imageKey) { Name = key });
 		}
 
 		/// <summary>
@@ -293,7 +293,8 @@ namespace LanneRia.Controls.ExtendedListView
 		{
 			item.VisibilityChanged += new ExtendedListViewItem.VisibilityChangedDelegate(item_VisibilityChanged);
 
-			m_itemCollection.Add(item);
+			// The inner list keeps the shown order: the item goes before the one now shown at index.
+			m_itemCollection.Insert(index < Count ? m_itemCollection.IndexOf(this[index]) : m_itemCollection.Count, item);
 
 			if (m_itemInserted != null)
 			{
@@ -367,7 +368,7 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <returns>The added item.</returns>
 		public ExtendedListViewItem Insert(int index, string key, string text, int imageIndex)
 		{
-			return Insert(index, new ExtendedListViewItem(text, imageIndex));
+			return Insert(index, new ExtendedListViewItem(text, imageIndex) { Name = key });
 		}
 
 		/// <summary>
@@ -380,7 +381,7 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <returns>The added item.</returns>
 		public ExtendedListViewItem Insert(int index, string key, string text, string imageKey)
 		{
-			return Insert(index, new ExtendedListViewItem(text, imageKey));
+			return Insert(index, new ExtendedListViewItem(text, imageKey) { Name = key });
 		}
 
 		/// <summary>

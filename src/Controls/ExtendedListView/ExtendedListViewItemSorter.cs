@@ -59,9 +59,9 @@ namespace LanneRia.Controls.ExtendedListView
                 IComparable keyX = subItemX.SortKey;
                 IComparable keyY = subItemY.SortKey;
 
-                // Empty-string keys always sort last regardless of direction; two empty keys both
-                // return 1.
-                if ( keyX is String && ( (String)keyX ).Length == 0 ) { return 1; }
+                // Empty-string keys always sort last regardless of direction; two empty keys are
+                // equal.
+                if ( keyX is String && ( (String)keyX ).Length == 0 ) { return ( keyY is String && ( (String)keyY ).Length == 0 ) ? 0 : 1; }
                 if ( keyY is String && ( (String)keyY ).Length == 0 ) { return -1; }
                 
                 // If the two keys are not the same base type, this can be a problem...
