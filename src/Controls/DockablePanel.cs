@@ -471,6 +471,7 @@ namespace LanneRia.Controls
                 m_childDockPanels.Remove(childToRemove);
                 DockablePanel newChildPanel = m_childDockPanels[0];
                 m_childDockPanels.Remove(newChildPanel);
+                m_header.Visible = true;
                 this.AddDockablePanel(newChildPanel, DockablePanelLocation.Middle);
                 m_usingSplitter = false;
             }
@@ -576,6 +577,10 @@ namespace LanneRia.Controls
                         Controls.Remove(m_header);
                         Controls.Add(newPanel.m_header);
                         m_header = newPanel.m_header;
+                        m_header.CloseClick -= newPanel.m_header_CloseClick;
+                        m_header.UndockClick -= newPanel.m_header_UndockClick;
+                        m_header.CloseClick += m_header_CloseClick;
+                        m_header.UndockClick += m_header_UndockClick;
                         m_header.UpdateParentDockablePanel(this);
                         foreach (Control control in newPanel.MainControls)
                         {
@@ -669,6 +674,13 @@ namespace LanneRia.Controls
                     this.MainControls.Clear();
                     panel.m_childPanel = m_childPanel;
                     panel.m_childDockPanels = this.m_childDockPanels;
+                    panel.m_splitContainer = m_splitContainer;
+                    panel.m_tabControl = m_tabControl;
+                    panel.m_usingSplitter = m_usingSplitter;
+                    panel.m_header.Visible = !m_usingSplitter;
+                    panel.m_childDockPanels.ForEach(child => child.ParentDockablePanel = panel);
+                    this.m_splitContainer = null;
+                    this.m_tabControl = null;
                     this.m_childPanel = null;
                     this.m_childDockPanels = new List<DockablePanel>();
                     switch (location)

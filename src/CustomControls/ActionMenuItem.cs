@@ -147,7 +147,7 @@ namespace LanneRia.CustomControls
                             break;
                         }
                     }
-                    else if(item.Visible)
+                    else if(item.Visible && item.Text != "-")
                     {
                         visible = true;
                         break;
@@ -194,7 +194,7 @@ namespace LanneRia.CustomControls
             {
                 if (visibleItems[i].Text == "-")
                 {
-                    visibleItems[i].Visible = (i > 0 && i < visibleItems.Count - 1 && visibleItems[i - 1].Text != "-");
+                    visibleItems[i].Visible = (i > 0 && visibleItems.FindIndex(i, menuItem => menuItem.Text != "-") >= 0 && visibleItems[i - 1].Text != "-");
                 }
             }
 

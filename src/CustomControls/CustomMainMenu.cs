@@ -12,7 +12,7 @@ namespace LanneRia.CustomControls {
         }
 
         public Form ParentForm {
-            get { return m_parentForm; }
+            get { return m_parentForm ?? GetForm(); }
             set { m_parentForm = value; }
         }
 	}

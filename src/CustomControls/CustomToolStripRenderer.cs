@@ -76,6 +76,10 @@ namespace LanneRia.CustomControls
         /// <param name="e">A ToolStripGripRenderEventArgs that contains the event data.</param>
         protected override void OnRenderGrip(ToolStripGripRenderEventArgs e)
         {
+            if (e.GripStyle == ToolStripGripStyle.Hidden)
+            {
+                return;
+            }
             Graphics g = e.Graphics;
             Rectangle r = new Rectangle(Point.Empty, e.GripBounds.Size);
             CustomControlManager manager = CustomControlManager.GetInstance();

@@ -108,10 +108,7 @@ namespace LanneRia.Utils
       if ( keyEventArgs.Shift )
         sb.Append( "Shift" );
 
-      if ( keyEventArgs.KeyCode == Keys.Delete )
-        sb.Append( "Del" );
-      else
-        sb.Append( keyEventArgs.KeyCode.ToString() );
+      sb.Append( KeyName( keyEventArgs.KeyCode ) );
 
       try
       {
@@ -147,10 +144,7 @@ namespace LanneRia.Utils
       if ( ( keys & Keys.Shift ) == Keys.Shift )
         sb.Append( "Shift" );
 
-      if ( ( keys & Keys.KeyCode ) == Keys.Delete )
-        sb.Append( "Del" );
-      else
-        sb.Append( (keys & Keys.KeyCode).ToString() );
+      sb.Append( KeyName( keys & Keys.KeyCode ) );
 
       string keyString = sb.ToString();
       foreach ( string shortcut in Enum.GetNames( typeof( Shortcut ) ) )
@@ -162,6 +156,22 @@ namespace LanneRia.Utils
       }
 
       return ( Shortcut.None );
+    }
+
+    // The key's part of a Shortcut name: "Del", "Ins", "Bksp", "1" for D1, "LeftArrow" for Left.
+    private static string KeyName( Keys keyCode )
+    {
+      switch ( keyCode )
+      {
+        case Keys.Delete: return ( "Del" );
+        case Keys.Insert: return ( "Ins" );
+        case Keys.Back:   return ( "Bksp" );
+        case Keys.Left: case Keys.Right: case Keys.Up: case Keys.Down:
+          return ( keyCode.ToString() + "Arrow" );
+      }
+      if ( ( Keys.D0 <= keyCode ) && ( keyCode <= Keys.D9 ) )
+        return ( ( keyCode - Keys.D0 ).ToString() );
+      return ( keyCode.ToString() );
     }
 
     /// <summary>
@@ -200,9 +210,13 @@ namespace LanneRia.Utils
       }
       else
       {
-        if ( shortcut == Shortcut.Del )
+        if ( keyValue == (int) Keys.Delete )
         {
           sb.Append( "Del" );
+        }
+        else if ( keyValue == (int) Keys.Insert )
+        {
+          sb.Append( "Ins" );
         }
         else
         {
