@@ -469,7 +469,7 @@ namespace LanneRia.Forms
                 String[] strs = m_pathTextBox.Text.Split(new Char[] { ';' });
                 foreach (var s in strs)
                 {
-                    String selectedPath = s;
+                    String selectedPath = s.Trim();
                     if (!PathUtilities.IsPathRooted(selectedPath))
                     {
                         selectedPath = PathUtilities.Combine(m_currentFolderTextBox.Text, selectedPath);
@@ -501,6 +501,7 @@ namespace LanneRia.Forms
 
         private void m_filterComboBox_SelectedIndexChanged(Object sender, EventArgs e)
         {
+            m_filterIndex = m_filterComboBox.SelectedIndex;
             UpdateFilter(((FileFilter)m_filterComboBox.SelectedItem).Filter);
         }
 
@@ -887,7 +888,7 @@ namespace LanneRia.Forms
                             selectedPath = selectedPath.Trim();
                             if (!PathUtilities.IsPathRooted(selectedPath))
                             {
-                                selectedPath = PathUtilities.Combine(m_currentFolderTextBox.Text, s);
+                                selectedPath = PathUtilities.Combine(m_currentFolderTextBox.Text, selectedPath);
                             }
                             selectedPaths.Add(selectedPath);
                         }
@@ -1045,6 +1046,7 @@ namespace LanneRia.Forms
             catch (Exception ex)
             {
                 CustomMessageForm.Show(this, ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
             }
 
             DialogResult = DialogResult.OK;

@@ -79,7 +79,7 @@ namespace LanneRia.Forms
             : this()
         {
             m_label.Text = browseLabel;
-            m_browserType = type;
+            BrowseType = type;
             // Goes through the property setter, which fills the combo and selects the first item.
             BrowseItems = browseItems;
         }
@@ -121,7 +121,11 @@ namespace LanneRia.Forms
         public BrowserFormType BrowseType
         {
             get { return m_browserType; }
-            set { m_browserType = value; }
+            set
+            {
+                m_browserType = value;
+                m_pathComboBox.AutoCompleteSource = (value == BrowserFormType.FileBrowser) ? AutoCompleteSource.FileSystem : AutoCompleteSource.FileSystemDirectories;
+            }
         }
 
         /// <summary>
