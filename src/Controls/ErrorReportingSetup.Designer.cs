@@ -179,7 +179,7 @@ namespace LanneRia.Controls {
             this.m_portBox.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
             this.m_portBox.Location = new System.Drawing.Point( 359, 72 );
             this.m_portBox.Maximum = new decimal( new int[] {
-            65536,
+            65535,
             0,
             0,
             0} );

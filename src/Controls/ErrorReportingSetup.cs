@@ -34,7 +34,7 @@ namespace LanneRia.Controls {
             m_policyComboBox.SelectedIndexChanged += new EventHandler( m_policyComboBox_SelectedIndexChanged );
             m_policyComboBox.ComboItems.Add( "Enabled" );
             m_policyComboBox.ComboItems.Add( "Disabled" );
-            m_policyComboBox.SelectedValue = "Disabled";
+            m_policyComboBox.SelectedItem = "Disabled";
             MailFieldsEnabled = true;
         }
 
@@ -118,7 +118,7 @@ namespace LanneRia.Controls {
         public int Port {
             get { return !m_directConnectionRadio.Checked ? (int)m_portBox.Value : 587; }
             set {
-                if( value >= 1 && value <= 65536) {
+                if( value >= 1 && value <= 65535) {
                     m_portBox.Value = value;
                 }
             }

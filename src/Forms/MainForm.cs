@@ -240,17 +240,17 @@ namespace LanneRia.Forms
 
         public void ShowExceptions(ExceptionCollection exceptions, String title)
         {
-            ErrorListForm.ShowExceptions(this, exceptions, title);
+            ErrorListForm.ShowExceptions(this.Visible? this: null, exceptions, title);
         }
 
         public void ShowExceptions(ExceptionCollection exceptions, String title, Boolean hideReportAsBug)
         {
-            ErrorListForm.ShowExceptions(this, exceptions, title, hideReportAsBug);
+            ErrorListForm.ShowExceptions(this.Visible? this: null, exceptions, title, hideReportAsBug);
         }
 
         public void ShowMessages(MessageCollection messages, String title)
         {
-            ErrorListForm.ShowMessages(this, messages, title);
+            ErrorListForm.ShowMessages(this.Visible? this: null, messages, title);
         }
 
         public Boolean ShowSimpleTextForm(String label, String title, String initialValue, out String selectedText)

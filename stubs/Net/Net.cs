@@ -1,8 +1,11 @@
 // Stand-in for the missing TelriRo library: SmtpClient2 sends e-mail through System.Net.Mail and
-// lets its exceptions through unchanged.
+// lets its exceptions through unchanged, except that a failed connection gives the message
+// "The transport failed to connect to the server." (the inner exception says why).
 using System;
 using System.Net;
 using System.Net.Mail;
+using System.Net.Mime;
+using System.Net.Sockets;
 using System.Text;
 
 namespace TelriRo.Net
@@ -48,9 +51,12 @@ namespace TelriRo.Net
                 AddAddresses(message.Bcc, bcc);
                 message.Subject = subject ?? "";
                 message.SubjectEncoding = new UTF8Encoding(false);
-                message.Body = body ?? "";
-                message.BodyEncoding = new UTF8Encoding(false);
-                message.IsBodyHtml = isHtml;
+                // The text goes as a quoted-printable view (Mono sends a UTF-8 Body as base64), so
+                // it stays readable; the empty Body keeps Mono's MIME parts well formed.
+                message.Body = "";
+                AlternateView view = AlternateView.CreateAlternateViewFromString(body ?? "", new UTF8Encoding(false), isHtml ? "text/html" : "text/plain");
+                view.TransferEncoding = TransferEncoding.QuotedPrintable;
+                message.AlternateViews.Add(view);
                 message.Priority = priority;
                 if (attachments != null)
                 {
@@ -72,7 +78,14 @@ namespace TelriRo.Net
                         client.UseDefaultCredentials = false;
                         client.Credentials = m_credentials;
                     }
-                    client.Send(message);
+                    try
+                    {
+                        client.Send(message);
+                    }
+                    catch (SmtpException exception) when (exception.InnerException is SocketException)
+                    {
+                        throw new SmtpException("The transport failed to connect to the server.", exception);
+                    }
                 }
             }
         }
