@@ -33,6 +33,12 @@ namespace LanneRia.Controls
 			this.ContextMenu = null;
 			this.ContextMenuStrip = null;
 			this.IsShowContextMenu = false;
+
+			// ZedGraph draws the drag-zoom frame with gdi32, which only Windows has; elsewhere the wheel zooms.
+			if(Environment.OSVersion.Platform != PlatformID.Win32NT)
+			{
+				this.ZoomButtons = MouseButtons.None;
+			}
 		}
 
 		public void SetLayout( ZedGraph.PaneLayout paneLayout )
@@ -205,11 +211,11 @@ namespace LanneRia.Controls
 						ImageFormat imageFormat = ImageFormat.Png;
 						switch( saveAsFileBrowser.FilterIndex )
 						{
-							case 1: imageFormat = ImageFormat.Png; break;
-							case 2: imageFormat = ImageFormat.Gif; break;
-							case 3: imageFormat = ImageFormat.Jpeg; break;
-							case 4: imageFormat = ImageFormat.Tiff; break;
-							case 5: imageFormat = ImageFormat.Bmp; break;
+							case 0: imageFormat = ImageFormat.Png; break;
+							case 1: imageFormat = ImageFormat.Gif; break;
+							case 2: imageFormat = ImageFormat.Jpeg; break;
+							case 3: imageFormat = ImageFormat.Tiff; break;
+							case 4: imageFormat = ImageFormat.Bmp; break;
 							default: break;
 						}
 						Bitmap bitmap = m_graph.MasterPane.GetImage(m_graph.MasterPane.IsAntiAlias);

@@ -1,7 +1,7 @@
 /*
  * Draws a series of long values in three styles: Bars fills one rectangle per value, while Filled
  * and Lines build a polygon of points joined by a curve with tension 0.2. SetValues copies the
- * data and folds it into the stored largest and smallest values, then repaints. Paint and
+ * data and takes its largest and smallest values, then repaints. Paint and
  * MouseMove both scale by Height divided by that range. MouseMove inverts the mapping and raises
  * MouseMoveValue with the value under the pointer's height. Nothing is drawn or reported unless
  * the largest value is above zero.
@@ -78,11 +78,13 @@ namespace LanneRia.Controls
             m_values.Clear();
             m_values.AddRange( values );
 
-            // Each value is folded into the current extremes with Math.Max and Math.Min; after
-            // ClearValues, {5, 5} gives largest 5 and smallest 4, so the range is never zero.
+            // The extremes start afresh and each value is folded in with Math.Max and Math.Min;
+            // {5, 5} gives largest 5 and smallest 4, so the range is never zero.
             if ( values.Length > 0 )
             {
                 // Get our min and max value...
+                m_largestValue = Int64.MinValue;
+                m_smallestValue = Int64.MaxValue;
                 foreach ( long val in m_values )
                 {
                     m_largestValue = Math.Max( m_largestValue, val );
@@ -116,6 +118,8 @@ namespace LanneRia.Controls
             if ( values.Length > 0 )
             {
                 // Get our min and max value...
+                m_largestValue = Int64.MinValue;
+                m_smallestValue = Int64.MaxValue;
                 foreach ( long val in m_values )
                 {
                     m_largestValue = Math.Max( m_largestValue, val );
@@ -137,8 +141,8 @@ namespace LanneRia.Controls
         }
 
         /// <summary>
-        /// Resetting the sentinels makes the next SetValues start from the new data alone; largest
-        /// becomes Int64.MinValue, so paint and mouse reporting stop until values are set.
+        /// Resets the sentinels: largest becomes Int64.MinValue, so paint and mouse reporting stop
+        /// until values are set.
         /// </summary>
         public void ClearValues()
         {

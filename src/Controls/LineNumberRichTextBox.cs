@@ -48,11 +48,19 @@ namespace LanneRia.Controls
             m_lineNumbersLabel.MouseLeave += new EventHandler(m_lineNumbersLabel_MouseLeave);
             m_lineNumbersLabel.MouseUp += new MouseEventHandler(m_lineNumbersLabel_MouseUp);
 
+            m_lineNumbersLabel.Font = m_textBox.Font;
             m_lineNumbersLabel.Width = TextRenderer.MeasureText("0", m_lineNumbersLabel.Font).Width + 10;
             m_textBox.Left = m_lineNumbersLabel.Width;
             m_textBox.Width = m_mainPanel.Width - m_textBox.Left;
         }
         #region LineNumber Column
+
+        protected override void OnLoad(EventArgs e)
+        {
+            // Text set before the box was shown is numbered once it is laid out (Mono lays it out only then).
+            base.OnLoad(e);
+            BeginInvoke(new MethodInvoker(UpdateLabel));
+        }
 
         void m_textBox_VScroll(object sender, EventArgs e)
         {
@@ -133,7 +141,8 @@ namespace LanneRia.Controls
                 }
             }
 
-            m_textBox.Select(startSelection, endSelection - startSelection);
+            // Mono takes no negative length, so a line picked upwards is selected from its start.
+            m_textBox.Select(Math.Min(startSelection, endSelection), Math.Abs(endSelection - startSelection));
         }
 
         void m_lineNumbersLabel_MouseDown(object sender, MouseEventArgs e)

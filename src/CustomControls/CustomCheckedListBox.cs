@@ -179,12 +179,10 @@ namespace LanneRia.CustomControls
 				if (this.BackColor != custCtrlMgr.CustomControlOptions.WindowColor)
 				{
 					this.BackColor = custCtrlMgr.CustomControlOptions.WindowColor;
-					return;
 				}
-				else if (this.ForeColor != custCtrlMgr.CustomControlOptions.WindowTextColor)
+				if (this.ForeColor != custCtrlMgr.CustomControlOptions.WindowTextColor)
 				{
 					this.ForeColor = custCtrlMgr.CustomControlOptions.WindowTextColor;
-					return;
 				}
 			}
 			base.WndProc(ref m);

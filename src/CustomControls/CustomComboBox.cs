@@ -297,9 +297,8 @@ namespace LanneRia.CustomControls
             }
             set
             {
+                // The inner text box raises TextChanged for this box (see _textBox_TextChanged).
                 m_textBox.Text = value;
-                base.Text = m_textBox.Text;
-                OnTextChanged(EventArgs.Empty);
             }
         }
 
@@ -431,7 +430,8 @@ namespace LanneRia.CustomControls
         {
             get
             {
-                return m_selectedIndex;
+                // An index past the items (after Items.Clear, say) is no selection.
+                return (m_listBox == null || m_selectedIndex < m_listBox.Items.Count) ? m_selectedIndex : -1;
             }
             set
             {
@@ -451,10 +451,7 @@ namespace LanneRia.CustomControls
                     {
                         m_listBox.SelectedIndex = value;
                         m_selectedIndex = value;
-                        if (value > -1)
-                        {
-                            m_textBox.Text = m_listBox.GetItemText(m_listBox.SelectedItem);
-                        }
+                        m_textBox.Text = value > -1 ? m_listBox.GetItemText(m_listBox.SelectedItem) : "";
 
                         this.OnSelectedIndexChanged(EventArgs.Empty);
                     }

@@ -236,6 +236,8 @@ namespace LanneRia.CustomControls
             switch (m.Msg)
             {
                 case 0x85: // WM_NCPAINT
+                    // Passed on first: Mono queues no later WM_PAINT until the window's WM_NCPAINT is handled.
+                    base.WndProc(ref m);
                     User32.SendMessage(Handle, 0x14, hDC, 0);
                     SendPrintClientMsg();
                     User32.SendMessage(Handle, 0xF, IntPtr.Zero, 0);

@@ -28,8 +28,8 @@ namespace LanneRia.CustomControls
 		private const	int		c_collapsedHeight = 20;
 		private			bool	m_prevAutoSize;
 		/// <summary>
-		/// Hit area for the toggle in client coordinates, x 8 to 18 and y 2 to 12; OnPaint draws
-		/// the box from a shifted, smaller copy of it.
+		/// The toggle's base rectangle in client coordinates; OnPaint draws the box, and OnMouseUp
+		/// hit-tests it, as a shifted, smaller copy of it at x 12 to 20 and y 2 to 10.
 		/// </summary>
 		private			Rectangle m_toggleRect = new Rectangle(8, 2, 11, 11);
 		private			CustomControlOptions	m_controlOptionsOverride;
@@ -170,7 +170,7 @@ namespace LanneRia.CustomControls
 		{
 			// Clicks in the toggle area return early, so base.OnMouseUp and MouseUp subscribers
 			// never see them.
-			if(m_collapsible && m_toggleRect.Contains(e.Location))
+			if(m_collapsible && new Rectangle(m_toggleRect.X + 4, m_toggleRect.Y, m_toggleRect.Width - 2, m_toggleRect.Height - 2).Contains(e.Location))
 			{
 				IsCollapsed = !IsCollapsed;
                 

@@ -119,14 +119,10 @@ namespace LanneRia.CustomControls
 				if (this.BackColor != options.WindowColor)
 				{
 					this.BackColor = options.WindowColor;
-
-					return;
 				}
-				else if (this.ForeColor != options.WindowTextColor)
+				if (this.ForeColor != options.WindowTextColor)
 				{
 					this.ForeColor = options.WindowTextColor;
-
-					return;
 				}
 			}
 

@@ -169,9 +169,8 @@ namespace LanneRia.CustomControls
 		{
 			const int WM_PAINT				= 0x000F;
 
-			// On a paint message a needed colour change stops the message from going to the base
-			// class. Only one colour is changed per message, so a ForeColor change waits for the
-			// next WM_PAINT after a BackColor change.
+			// On a paint message stale colours are assigned and the message still goes to the base
+			// class: Mono sends no later WM_PAINT to a window whose paint was dropped.
 			if(m.Msg == WM_PAINT)
 			{
 				CustomControlManager		customControlManager			= CustomControlManager.GetInstance();
@@ -181,15 +180,11 @@ namespace LanneRia.CustomControls
 				if(BackColor != customControlOptions.WindowColor)
 				{
 					BackColor												= customControlOptions.WindowColor;
-					
-					return;
 				}
 
 				if(ForeColor != customControlOptions.WindowTextColor)
 				{
 				 	ForeColor												= customControlOptions.WindowTextColor;
-
-					return;
 				}
 			}
 

@@ -1,7 +1,7 @@
 /*
  * A numeric up-down box that follows the shared appearance settings, or a per-instance options
  * object, in the same way as CustomTextBox: every paint message first checks the back and fore
- * colours, assigns a stale one and drops that paint. The up-down control hands both colours on to
+ * colours and assigns any stale one before painting. The up-down control hands both colours on to
  * its inner edit box. A read-only box takes the control colours, an editable one the window
  * colours. Nothing else is changed, so derived boxes (TimePicker, RangeControl) may override the
  * usual NumericUpDown members.
@@ -75,18 +75,16 @@ namespace LanneRia.CustomControls
                 Color backColor = ReadOnly ? options.ControlColor : options.WindowColor;
                 Color foreColor = ReadOnly ? options.ControlTextColor : options.WindowTextColor;
 
-                // Assigning a colour repaints, so this message is dropped; painting goes ahead
-                // once both colours are right.
+                // Stale colours are assigned and this message still paints: Mono sends no later
+                // WM_PAINT to a window whose paint was dropped.
                 if (BackColor != backColor)
                 {
                     BackColor = backColor;
-                    return;
                 }
 
                 if (ForeColor != foreColor)
                 {
                     ForeColor = foreColor;
-                    return;
                 }
             }
 

@@ -251,7 +251,7 @@ namespace LanneRia.CustomControls
             // and the repaint still follow.
             if (m_value < m_maximum)
             {
-                m_value += m_step;
+                m_value = Math.Min(m_value + m_step, m_maximum);
             }
             else
             {
@@ -276,7 +276,7 @@ namespace LanneRia.CustomControls
             // event and the repaint still happen.
             if (m_value > m_minimum)
             {
-                m_value -= m_step;
+                m_value = Math.Max(m_value - m_step, m_minimum);
             }
             else
             {
@@ -303,7 +303,7 @@ namespace LanneRia.CustomControls
             {
                 if (m_value < m_maximum)
                 {
-                    m_value += value;
+                    m_value = Math.Min(m_value + value, m_maximum);
                 }
                 else
                 {
@@ -329,7 +329,7 @@ namespace LanneRia.CustomControls
             {
                 if (m_value > m_minimum)
                 {
-                    m_value -= value;
+                    m_value = Math.Max(m_value - value, m_minimum);
                 }
                 else
                 {
@@ -365,13 +365,13 @@ namespace LanneRia.CustomControls
                 e.Graphics.FillRectangle(brush, ClientRectangle);
             }
 
-            // An empty range would divide by zero below, and a zero value needs no bar, so both
-            // cases skip the fill.
-            if ((m_maximum != m_minimum) && (m_value != 0))
+            // An empty range would divide by zero below, and a value at the minimum needs no bar,
+            // so both cases skip the fill.
+            if ((m_maximum != m_minimum) && (m_value != m_minimum))
             {
-                // Integer scaling of the control width; for example, Width 150, value 50 and range
-                // 0..100 give 150*50/100 = 75 pixels.
-                int w = (Width * m_value) / (m_maximum - m_minimum);
+                // Integer scaling of the control width from the minimum; for example, Width 150,
+                // value 100 and range 50..150 give 150*50/100 = 75 pixels.
+                int w = (Width * (m_value - m_minimum)) / (m_maximum - m_minimum);
 
                 // Small values can round down to zero width; for example, Width 150, range 0..1000
                 // and value 6 give 900/1000 = 0. In that case no brushes are created.

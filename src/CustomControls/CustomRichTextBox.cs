@@ -304,12 +304,10 @@ namespace LanneRia.CustomControls
 				if (this.BackColor != backColor)
 				{
 					this.BackColor = backColor;
-					return;
 				}
-				else if (this.ForeColor != textColor)
+				if (this.ForeColor != textColor)
 				{
 					this.ForeColor = textColor;
-					return;
 				}
 			}
 
@@ -440,6 +438,12 @@ namespace LanneRia.CustomControls
 				}
 			}
 
+			if (indexOfFind >= 0)
+			{
+				//	Mono's Find returns the match without selecting it.
+				Select(indexOfFind, e.FindText.Length);
+			}
+
 			m_findingText = false;
 
 			e.Successful = (indexOfFind >= 0);
@@ -449,7 +453,9 @@ namespace LanneRia.CustomControls
 		{
 			//	Get the current line and find the rest of the word
 			int selectionStart = this.SelectionStart;
-			int lineIndex = GetLineFromCharIndex(selectionStart);
+			//	Lines[] holds the text's own lines, not the wrapped display lines GetLineFromCharIndex counts.
+			string textBefore = this.Text.Substring(0, selectionStart);
+			int lineIndex = textBefore.Split('\n').Length - 1;
 
 			if (lineIndex < 0 || lineIndex >= this.Lines.Length)
 			{
@@ -457,7 +463,7 @@ namespace LanneRia.CustomControls
 			}
 
 			string thisLine = this.Lines[lineIndex];
-			int charIndex = this.GetFirstCharIndexFromLine(lineIndex);
+			int charIndex = textBefore.LastIndexOf('\n') + 1;
 
 			while ( (selectionStart - charIndex) < thisLine.Length && IsWordChar(thisLine[selectionStart - charIndex]))
 			{

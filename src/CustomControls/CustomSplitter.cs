@@ -3,8 +3,8 @@
  * MaintainProportions is on, keeps its split as a fraction of its parent's size. The fraction is
  * recomputed from SplitPosition after user drags or a restored option, and is applied again
  * whenever the parent raises Layout. OnParentChanged moves the Layout subscription to each new
- * parent. Hover swaps the back colour for a lighter highlight, and the paint handler updates both
- * colours only while the pointer is away. Load and save go through ApplicationOptions under a key
+ * parent. Hover swaps the back colour for a lighter highlight; the paint handler updates the
+ * highlight always and the back colour only while the pointer is away. Load and save go through ApplicationOptions under a key
  * built from "CustomSplitter_" plus the control's Name, so two splitters with the same Name share
  * one stored position.
  */
@@ -222,8 +222,10 @@ namespace LanneRia.CustomControls
             if ( !m_mouseOver && BackColor != newBackColor )
             {
                 BackColor = newBackColor;
-                m_highlightColor = ControlPaint.Light( newBackColor, ccm.CustomControlOptions.Gradient );
             }
+            // Set on every paint, as a splitter that already shows the control colour (on a
+            // CustomForm, say) never takes the branch above.
+            m_highlightColor = ControlPaint.Light( newBackColor, ccm.CustomControlOptions.Gradient );
         }
 
         private void OnParentChanged( Object sender, EventArgs e )

@@ -1,7 +1,7 @@
 /*
  * Makes a text box follow the shared appearance settings, or a per-instance options object, by
- * checking its colours on every paint message. When a colour is stale it is assigned and that
- * paint is dropped, so drawing goes ahead only once both the back and fore colours match.
+ * checking its colours on every paint message. A stale back or fore colour is assigned before
+ * that paint goes ahead.
  * DrawBorder switches the border on and off, while the public BorderStyle is masked.
  */
 using System.ComponentModel;
@@ -143,19 +143,16 @@ namespace LanneRia.CustomControls
 
                 Color customForeColor = ReadOnly ? controlOptions.ControlTextColor : controlOptions.WindowTextColor;
 
-                // Assigning a colour causes another repaint, so this message is dropped with
-                // return. The next WM_PAINT then checks the fore colour, and base painting runs
-                // only when both colours are already right.
+                // Stale colours are assigned and this message still paints: Mono sends no later
+                // WM_PAINT to a window whose paint was dropped.
                 if (BackColor != customReadOnlyBackColor)
                 {
                     BackColor = customReadOnlyBackColor;
-                    return;
                 }
 
                 if (ForeColor != customForeColor)
                 {
                     ForeColor = customForeColor;
-                    return;
                 }
             }
 

@@ -2,8 +2,8 @@
  * A track bar that follows the shared appearance settings, or a per-instance options object. On
  * every paint message it checks its colours: the back colour is taken from the parent, so the bar
  * blends into the panel it sits on (the control colour when it has no parent or a see-through
- * one), and the fore colour is the control text colour. A stale colour is assigned and that paint
- * is dropped, as in the other Custom* controls.
+ * one), and the fore colour is the control text colour. A stale colour is assigned before that
+ * paint goes ahead, as in the other Custom* controls.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -47,18 +47,16 @@ namespace LanneRia.CustomControls
                 Color backColor = (Parent != null && Parent.BackColor.A == 255) ? Parent.BackColor : options.ControlColor;
                 Color foreColor = options.ControlTextColor;
 
-                // Assigning a colour repaints, so this message is dropped; painting goes ahead
-                // once both colours are right.
+                // Stale colours are assigned and this message still paints: Mono sends no later
+                // WM_PAINT to a window whose paint was dropped.
                 if (BackColor != backColor)
                 {
                     BackColor = backColor;
-                    return;
                 }
 
                 if (ForeColor != foreColor)
                 {
                     ForeColor = foreColor;
-                    return;
                 }
             }
 

@@ -51,12 +51,10 @@ namespace LanneRia.CustomControls
                 if (this.BackColor != com.WindowColor)
                 {
                     this.BackColor = com.WindowColor;
-                    return;
                 }
-                else if (this.ForeColor != com.WindowTextColor)
+                if (this.ForeColor != com.WindowTextColor)
                 {
                     this.ForeColor = com.WindowTextColor;
-                    return;
                 }
             }
             base.WndProc(ref m);
