@@ -37,6 +37,7 @@ namespace LanneRia.Tests
         public void Dispose()
         {
             Directory.Delete(dir, true);
+            BrowserForm.LastDirectory = null;
         }
 
         string P(string name)

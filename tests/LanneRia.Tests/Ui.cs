@@ -56,6 +56,17 @@ namespace LanneRia.Tests
                 }
                 timer.Stop();
                 timer.Dispose();
+                // What is left open here would be reached from another thread by the next test:
+                // the forms (disabled by its dialogs) and Mono's menu that holds the keyboard.
+                foreach (Form left in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+                {
+                    left.Dispose();
+                }
+                FieldInfo capture = typeof(Application).GetField("keyboard_capture", BindingFlags.Static | BindingFlags.NonPublic);
+                if (capture != null)
+                {
+                    capture.SetValue(null, null);
+                }
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
