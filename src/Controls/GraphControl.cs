@@ -209,13 +209,14 @@ namespace LanneRia.Controls
 					if( stream != null )
 					{
 						ImageFormat imageFormat = ImageFormat.Png;
-						switch( saveAsFileBrowser.FilterIndex )
+						// FilterIndex counts the browser's filters from 0.
+						switch( saveAsFileBrowser.FilterIndex + 1 )
 						{
-							case 0: imageFormat = ImageFormat.Png; break;
-							case 1: imageFormat = ImageFormat.Gif; break;
-							case 2: imageFormat = ImageFormat.Jpeg; break;
-							case 3: imageFormat = ImageFormat.Tiff; break;
-							case 4: imageFormat = ImageFormat.Bmp; break;
+							case 1: imageFormat = ImageFormat.Png; break;
+							case 2: imageFormat = ImageFormat.Gif; break;
+							case 3: imageFormat = ImageFormat.Jpeg; break;
+							case 4: imageFormat = ImageFormat.Tiff; break;
+							case 5: imageFormat = ImageFormat.Bmp; break;
 							default: break;
 						}
 						Bitmap bitmap = m_graph.MasterPane.GetImage(m_graph.MasterPane.IsAntiAlias);
