@@ -182,16 +182,25 @@ namespace LanneRia.Tests
             ISubsetForm form = main.GetSubsetForm();
             form.UnselectedItems = new[] { "size {bytes}", "created" };
             form.SelectedItems = new[] { "name", "path" };
-            Assert.True(Ui.Run(() => main.ShowSubsetForm("Subset", ref form), f =>
+            bool ok = false, cancelled = false;
+            string[] selected = null, unselected = null;
+            // One UI thread for both: the main window's handle belongs to the thread that made it.
+            Ui.Run(() =>
+            {
+                ok = main.ShowSubsetForm("Subset", ref form);
+                selected = form.SelectedItems;
+                unselected = form.UnselectedItems;
+                cancelled = !main.ShowSubsetForm("Subset", ref form);
+            }, f =>
             {
                 Named<ExtendedListView>(f, "m_unselectedListView").Items[0].Selected = true;
                 Named<CustomButton>(f, "m_addButton").PerformClick();
                 Named<CustomButton>(f, "m_moveUpButton").PerformClick();
                 Ui.Click(f, "OK");
-            }));
-            Assert.Equal(new[] { "name", "size {bytes}", "path" }, form.SelectedItems);
-            Assert.Equal(new[] { "created" }, form.UnselectedItems);
-            Assert.False(Ui.Run(() => main.ShowSubsetForm("Subset", ref form), f => Ui.Click(f, "Cancel")));
+            }, f => Ui.Click(f, "Cancel"));
+            Assert.True(ok && cancelled);
+            Assert.Equal(new[] { "name", "size {bytes}", "path" }, selected);
+            Assert.Equal(new[] { "created" }, unselected);
         }
 
         [Theory]

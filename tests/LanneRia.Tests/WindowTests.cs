@@ -177,11 +177,17 @@ namespace LanneRia.Tests
             var manager = new ApplicationManager(main);
             manager.OptionsBase.TextToolFormSize = new Size(400, 300);
             Size opened = Size.Empty;
-            bool ok = Ui.Run(() => main.ShowTextToolForm("old", "Edit", null, out text),
-                f => { opened = f.Size; Ui.Type(Ui.Find<RichTextBox>(f), "new text"); f.Size = new Size(450, 350); Ui.Click(f, "OK"); });
-            bool linesOk = Ui.Run(() => main.ShowTextToolForm(new[] { "a", "b" }, "Lines", null, out lines),
-                f => { Ui.Type(Ui.Find<RichTextBox>(f), "a\nb\nc"); Ui.Click(f, "OK"); });
-            Ui.Run(() => main.ShowTextToolForm("read only", "View", null), f => Ui.Click(f, "Close"));
+            bool ok = false, linesOk = false;
+            // One UI thread for all three: the main window's handle belongs to the thread that made it.
+            Ui.Run(() =>
+            {
+                ok = main.ShowTextToolForm("old", "Edit", null, out text);
+                linesOk = main.ShowTextToolForm(new[] { "a", "b" }, "Lines", null, out lines);
+                main.ShowTextToolForm("read only", "View", null);
+            },
+                f => { opened = f.Size; Ui.Type(Ui.Find<RichTextBox>(f), "new text"); f.Size = new Size(450, 350); Ui.Click(f, "OK"); },
+                f => { Ui.Type(Ui.Find<RichTextBox>(f), "a\nb\nc"); Ui.Click(f, "OK"); },
+                f => Ui.Click(f, "Close"));
             Assert.True(ok && linesOk);
             Assert.Equal("new text", text);
             Assert.Equal(new[] { "a", "b", "c" }, lines);
