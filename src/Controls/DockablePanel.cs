@@ -11,6 +11,8 @@ namespace LanneRia.Controls
 	public class DockablePanel : CustomPanel
 	{
         private const int c_dockPanelSize = 5;
+        // A strip under a drag widens to this; its border is not changed, as Mono recreates a window whose
+        // border changes and the drag then loses its target.
         private const int c_dockPanelSizeExpanded = 20;
 
 		/// <summary>
@@ -31,6 +33,8 @@ namespace LanneRia.Controls
         private CustomPanel m_leftDockPanel;
         private CustomPanel m_topDockPanel;
         private CustomPanel m_middleDockPanel;
+        // The panel that took over this one's contents when a sibling was removed from their split or tabs.
+        private DockablePanel m_replacedBy;
 
 		public DockablePanel()
 		{
@@ -147,7 +151,7 @@ namespace LanneRia.Controls
                 if (panel != this && !panel.IsParent(this))
                 {
                     panel.Remove();
-                    this.AddDockablePanel(panel, DockablePanelLocation.Bottom);
+                    (m_replacedBy ?? this).AddDockablePanel(panel, DockablePanelLocation.Bottom);
                 }
             }        
 
@@ -174,7 +178,6 @@ namespace LanneRia.Controls
                     e.Effect = DragDropEffects.Move;
                     
                     m_bottomDockPanel.Height = c_dockPanelSizeExpanded;
-                    m_bottomDockPanel.BorderStyle = BorderStyle.FixedSingle;
                 }
                 else
                 {
@@ -191,7 +194,7 @@ namespace LanneRia.Controls
                 if (panel != this && !panel.IsParent(this))
                 {
                     panel.Remove();
-                    this.AddDockablePanel(panel, DockablePanelLocation.Right);
+                    (m_replacedBy ?? this).AddDockablePanel(panel, DockablePanelLocation.Right);
                 }
             }            
 
@@ -216,7 +219,6 @@ namespace LanneRia.Controls
                     e.Effect = DragDropEffects.Move;
 
                     m_rightDockPanel.Width = c_dockPanelSizeExpanded;
-                    m_rightDockPanel.BorderStyle = BorderStyle.FixedSingle;
                 }
                 else
                 {
@@ -233,7 +235,7 @@ namespace LanneRia.Controls
                 if (panel != this && !panel.IsParent(this))
                 {
                     panel.Remove();
-                    this.AddDockablePanel(panel, DockablePanelLocation.Left);
+                    (m_replacedBy ?? this).AddDockablePanel(panel, DockablePanelLocation.Left);
                 }
             }            
 
@@ -259,7 +261,6 @@ namespace LanneRia.Controls
                     e.Effect = DragDropEffects.Move;
 
                     m_leftDockPanel.Width = c_dockPanelSizeExpanded;
-                    m_leftDockPanel.BorderStyle = BorderStyle.FixedSingle;
                 }
                 else
                 {
@@ -280,7 +281,7 @@ namespace LanneRia.Controls
                     panel.Remove();
                     ParentWalk(this);
                     Console.WriteLine("Adding panel to top");
-                    this.AddDockablePanel(panel, DockablePanelLocation.Top);
+                    (m_replacedBy ?? this).AddDockablePanel(panel, DockablePanelLocation.Top);
                     ParentWalk(this);
                 }
             }            
@@ -306,7 +307,6 @@ namespace LanneRia.Controls
                     e.Effect = DragDropEffects.Move;
 
                     m_topDockPanel.Height = c_dockPanelSizeExpanded;
-                    m_topDockPanel.BorderStyle = BorderStyle.FixedSingle;
                 }
                 else
                 {
@@ -472,8 +472,8 @@ namespace LanneRia.Controls
                 DockablePanel newChildPanel = m_childDockPanels[0];
                 m_childDockPanels.Remove(newChildPanel);
                 m_header.Visible = true;
-                this.AddDockablePanel(newChildPanel, DockablePanelLocation.Middle);
                 m_usingSplitter = false;
+                this.AddDockablePanel(newChildPanel, DockablePanelLocation.Middle);
             }
         }
 
@@ -573,7 +573,7 @@ namespace LanneRia.Controls
                         Console.WriteLine("Replacing root dock panel");
                         newPanel.m_header.IsDraggable = m_header.IsDraggable;
                         newPanel.m_header.ShowCloseAndUndock = m_header.ShowCloseAndUndock;
-                        newPanel.m_header.Visible = m_header.Visible;
+                        newPanel.m_header.Visible = m_header.Visible && !newPanel.m_usingSplitter;
                         Controls.Remove(m_header);
                         Controls.Add(newPanel.m_header);
                         m_header = newPanel.m_header;
@@ -590,6 +590,11 @@ namespace LanneRia.Controls
                         }
                         m_childPanel = newPanel.GetChildPanel();
                         m_childDockPanels = newPanel.GetChildDockPanels();
+                        m_splitContainer = newPanel.m_splitContainer;
+                        m_tabControl = newPanel.m_tabControl;
+                        m_usingSplitter = newPanel.m_usingSplitter;
+                        m_childDockPanels.ForEach(child => child.ParentDockablePanel = this);
+                        newPanel.m_replacedBy = this;
                     }
                     else
                     {

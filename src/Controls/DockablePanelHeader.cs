@@ -47,7 +47,6 @@ namespace LanneRia.Controls
             DragOver += new DragEventHandler(DockablePanelHeader_DragOver);
             DragLeave += new EventHandler(DockablePanelHeader_DragLeave);
             DragDrop += new DragEventHandler(DockablePanelHeader_DragDrop);
-            QueryContinueDrag += new QueryContinueDragEventHandler(DockablePanelHeader_QueryContinueDrag);
 
             DoubleBuffered = true;
         }
@@ -57,13 +56,6 @@ namespace LanneRia.Controls
             m_parentDockablePanel = parent;
         }
 
-        private void DockablePanelHeader_QueryContinueDrag(object sender, QueryContinueDragEventArgs e)
-        {
-            if ((((Control.MouseButtons & MouseButtons.Left) == 0) && DockablePanel.ShowAllDockPanels))
-            {
-                DockablePanel.ShowAllDockPanels = false;
-            }
-        }
         #endregion
 
         private void DockablePanelHeader_DragDrop(object sender, DragEventArgs e)
@@ -135,6 +127,9 @@ namespace LanneRia.Controls
 
                 DockablePanel.ShowAllDockPanels = true;
                 DoDragDrop(m_parentDockablePanel, DragDropEffects.Move);
+                // Hidden once the drag is over: hiding them changes their border, and Mono then
+                // recreates the windows, which loses a drop that has not been delivered yet.
+                DockablePanel.ShowAllDockPanels = false;
             }
         }
 

@@ -154,18 +154,45 @@ namespace LanneRia.Tests
             });
         }
 
-        [Fact]
-        public void Dock_HeaderDropMakesTabs()
+        static string Layout(DockablePanel dock)
         {
-            Ui.Run(() =>
+            if (dock.GetChildPanel() != null)
             {
-                var dock = new DockablePanel();
-                dock.AddPanel(Part("Alpha"), DockablePanelLocation.Middle);
-                dock.AddPanel(Part("Beta"), DockablePanelLocation.Middle);
-                Assert.False(dock.IsUsingSplitterPanels);
-                Assert.Equal(new[] { "Alpha", "Beta" }, dock.GetChildDockPanels().Select(p => p.GetChildPanel().Name));
-                Assert.Equal(2, dock.MainControls.OfType<TabControl>().Single().TabPages.Count);
-            });
+                return dock.GetChildPanel().Name;
+            }
+            string inner = string.Join(", ", dock.GetChildDockPanels().Select(Layout));
+            return (dock.IsUsingSplitterPanels ? "split(" : "tabs(") + inner + ")";
+        }
+
+        // rows(columns(Alpha, Beta), Gamma) on a shown form; Gamma's header is then dropped on target(top, gamma).
+        static string DropGamma(Func<DockablePanel, DockablePanel, Control> target)
+        {
+            var main = new MainForm { Size = new Size(600, 400) };
+            var dock = new DockablePanel { Dock = DockStyle.Fill };
+            main.Controls.Add(dock);
+            dock.AddPanel(Part("Alpha"), DockablePanelLocation.Middle);
+            dock.AddPanel(Part("Beta"), DockablePanelLocation.Right);
+            dock.AddPanel(Part("Gamma"), DockablePanelLocation.Bottom);
+            main.Show();
+            Application.DoEvents();
+            DockablePanel gamma = dock.GetChildDockPanels()[1];
+            typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(
+                target(dock.GetChildDockPanels()[0], gamma), new object[] { new DragEventArgs(new DataObject(gamma), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+            string layout = Layout(dock) + (dock.HeaderVisible ? " with header" : "");
+            // The moved windows' events are taken here, not by the next test's thread.
+            DateTime until = DateTime.Now.AddMilliseconds(300);
+            Pump(main, () => DateTime.Now > until);
+            main.Close();
+            return layout;
+        }
+
+        [Fact]
+        public void Dock_DropOnAHeaderMakesTabsAndOnAnEdgeSplits()
+        {
+            Assert.Equal("split(tabs(Alpha, Gamma), Beta)", Ui.Run(() => DropGamma((top, gamma) => Ui.Get<Control>(top.GetChildDockPanels()[0], "m_header"))));
+            Assert.Equal("split(Alpha, split(Beta, Gamma))", Ui.Run(() => DropGamma((top, gamma) => Ui.Get<Control>(top.GetChildDockPanels()[1], "m_rightDockPanel"))));
+            // the edge of the columns that Gamma leaves: they take the whole panel, and Gamma goes beside them
+            Assert.Equal("split(split(Alpha, Beta), Gamma)", Ui.Run(() => DropGamma((top, gamma) => Ui.Get<Control>(top, "m_rightDockPanel"))));
         }
 
         [Fact]
