@@ -194,6 +194,12 @@ namespace LanneRia.Tests
                 TextToolForm view = Open<TextToolForm>();
                 Assert.Contains("Report text " + marker, Ui.Find<TextBoxBase>(view).Text);
                 view.Invoke((Action)view.Close);
+                // Send is clicked once the viewer's own loop has ended, as a user can only click it
+                // then: a close that this loop took would leave the report's thread running.
+                for (DateTime end = DateTime.Now.AddSeconds(5); view.Visible && DateTime.Now < end; Thread.Sleep(100))
+                {
+                }
+                Thread.Sleep(500);
             }
             if (button != null)
             {

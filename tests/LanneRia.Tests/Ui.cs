@@ -58,7 +58,9 @@ namespace LanneRia.Tests
                 timer.Dispose();
                 // What is left open here would be reached from another thread by the next test:
                 // the forms (disabled by its dialogs) and Mono's menu that holds the keyboard.
-                foreach (Form left in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
+                // Mono lists a form from its constructor on and knows its thread only once it has a
+                // window, so a form another thread is still making is left alone.
+                foreach (Form left in Application.OpenForms.Cast<Form>().Where(f => f.IsHandleCreated && !f.InvokeRequired).ToList())
                 {
                     left.Dispose();
                 }
