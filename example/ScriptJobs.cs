@@ -44,7 +44,7 @@ namespace Example
         public ScriptShape Shape { get; set; } = ScriptShape.Circle;
         [Category("Numbers"), DecimalRange(0, 100, 5, 0), Description("How many, 0 to 100.")]
         public int Count { get; set; } = 10;
-        [Category("Numbers"), Description("A ratio.")]
+        [Category("Numbers"), DecimalRange(0, 1, 0.05, 2), Description("A ratio, 0 to 1.")]
         public float Ratio { get; set; } = 0.5f;
         [Category("Numbers"), Description("A weight, typed as text.")]
         public double Weight { get; set; } = 2.5;

@@ -201,6 +201,25 @@ namespace LanneRia.Tests
             Assert.Contains("Leave?", asked);
         }
 
+        // As a wizard's properties page: filled while it has no window, then put on a shown form at the size it already has.
+        [Fact]
+        public void PropertiesFilledBeforeShowingScrollWhenTheyDoNotFit()
+        {
+            bool scrolls = Ui.Run(() =>
+            {
+                AutoScriptControl page = new AutoScriptControl { Size = new Size(300, 100) };
+                page.SetObject(new Sample());
+                Form form = new Form { ClientSize = new Size(300, 100) };
+                form.Show();
+                page.Dock = DockStyle.Fill;
+                form.Controls.Add(page);
+                bool visible = Ui.Find<FlowLayoutPanel>(page).VerticalScroll.Visible;
+                form.Close();
+                return visible;
+            });
+            Assert.True(scrolls);
+        }
+
         [Theory]
         [InlineData("TextControl", typeof(TextControl))]
         [InlineData("slidercontrol", typeof(SliderControl))]

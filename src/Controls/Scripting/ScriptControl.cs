@@ -148,6 +148,14 @@ namespace LanneRia.Controls.Scripting
             m_toolTip = new BalloonToolTip();
         }
 
+        protected override void OnCreateControl()
+        {
+            base.OnCreateControl();
+            // Mono works out a panel's scroll bars only once it has a window, so rows added before
+            // then (a wizard's properties page) get them from this layout.
+            m_mainPanel.PerformLayout();
+        }
+
         public Dictionary<string, IScriptControl> NameControlPairs
         {
             get
