@@ -66,61 +66,47 @@ namespace TelriRo.Drawing
         public static void CreateDisabledBitmap(Bitmap bitmap, float amount, Color darkColor, Color lightColor)
         {
             float lift = Clamp01(amount / 255f);
-            for (int y = 0; y < bitmap.Height; y++)
+            MapVisiblePixels(bitmap, c =>
             {
-                for (int x = 0; x < bitmap.Width; x++)
-                {
-                    Color c = bitmap.GetPixel(x, y);
-                    if (c.A == 0)
-                    {
-                        continue;
-                    }
-                    float l = Luminance(c) / 255f;
-                    l = l + (1f - l) * lift;
-                    bitmap.SetPixel(x, y, Color.FromArgb(c.A,
-                        Lerp(darkColor.R, lightColor.R, l),
-                        Lerp(darkColor.G, lightColor.G, l),
-                        Lerp(darkColor.B, lightColor.B, l)));
-                }
-            }
+                float l = Luminance(c) / 255f;
+                l = l + (1f - l) * lift;
+                return Color.FromArgb(c.A, Lerp(darkColor.R, lightColor.R, l), Lerp(darkColor.G, lightColor.G, l), Lerp(darkColor.B, lightColor.B, l));
+            });
         }
 
         // Scales each colour channel's distance from mid-grey by contrast (1 = unchanged, below 1 = softer).
         public static void CreateContrastedBitmap(Bitmap bitmap, float contrast)
         {
-            for (int y = 0; y < bitmap.Height; y++)
-            {
-                for (int x = 0; x < bitmap.Width; x++)
-                {
-                    Color c = bitmap.GetPixel(x, y);
-                    if (c.A == 0)
-                    {
-                        continue;
-                    }
-                    bitmap.SetPixel(x, y, Color.FromArgb(c.A,
-                        ClampByte(128f + (c.R - 128f) * contrast),
-                        ClampByte(128f + (c.G - 128f) * contrast),
-                        ClampByte(128f + (c.B - 128f) * contrast)));
-                }
-            }
+            MapVisiblePixels(bitmap, c => Color.FromArgb(c.A,
+                ClampByte(128f + (c.R - 128f) * contrast),
+                ClampByte(128f + (c.G - 128f) * contrast),
+                ClampByte(128f + (c.B - 128f) * contrast)));
         }
 
         // Turns each pixel grey and lightens it towards white by amount (0-255). Alpha is kept.
         public static void CreateGreyedOutBitmap(Bitmap bitmap, int amount)
         {
             float lift = Clamp01(amount / 255f);
+            MapVisiblePixels(bitmap, c =>
+            {
+                float l = Luminance(c);
+                int grey = ClampByte(l + (255f - l) * lift);
+                return Color.FromArgb(c.A, grey, grey, grey);
+            });
+        }
+
+        // Replaces each pixel that is not fully transparent with map(pixel).
+        private static void MapVisiblePixels(Bitmap bitmap, Func<Color, Color> map)
+        {
             for (int y = 0; y < bitmap.Height; y++)
             {
                 for (int x = 0; x < bitmap.Width; x++)
                 {
                     Color c = bitmap.GetPixel(x, y);
-                    if (c.A == 0)
+                    if (c.A != 0)
                     {
-                        continue;
+                        bitmap.SetPixel(x, y, map(c));
                     }
-                    float l = Luminance(c);
-                    int grey = ClampByte(l + (255f - l) * lift);
-                    bitmap.SetPixel(x, y, Color.FromArgb(c.A, grey, grey, grey));
                 }
             }
         }
