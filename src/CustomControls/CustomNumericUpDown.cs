@@ -1,7 +1,7 @@
 /*
- * A numeric up-down box that follows the shared appearance settings, or a per-instance options
- * object, in the same way as CustomTextBox: every paint message first checks the back and fore
- * colours and assigns any stale one before painting. The up-down control hands both colours on to
+ * A numeric up-down box that follows the shared appearance settings in the same way as
+ * CustomTextBox: every paint message first checks the back and fore colours and assigns any stale
+ * one before painting. The up-down control hands both colours on to
  * its inner edit box. A read-only box takes the control colours, an editable one the window
  * colours. Nothing else is changed, so derived boxes (TimePicker, RangeControl) may override the
  * usual NumericUpDown members.
@@ -16,11 +16,6 @@ namespace LanneRia.CustomControls
     public class CustomNumericUpDown : NumericUpDown
     {
         private const int WM_PAINT = 0x000F;
-
-        /// <summary>
-        /// When non-null, this is used for colours instead of the manager's shared options.
-        /// </summary>
-        private CustomControlOptions m_controlOptionsOverride = null;
 
         public CustomNumericUpDown()
         {
@@ -53,24 +48,11 @@ namespace LanneRia.CustomControls
             }
         }
 
-        public CustomControlOptions ControlOptionsOverride
-        {
-            get
-            {
-                return m_controlOptionsOverride;
-            }
-            set
-            {
-                m_controlOptionsOverride = value;
-            }
-        }
-
         protected override void WndProc(ref Message m)
         {
             if (m.Msg == WM_PAINT)
             {
-                CustomControlManager manager = CustomControlManager.GetInstance();
-                CustomControlOptions options = m_controlOptionsOverride != null ? m_controlOptionsOverride : manager.CustomControlOptions;
+                CustomControlOptions options = CustomControlManager.GetInstance().CustomControlOptions;
 
                 Color backColor = ReadOnly ? options.ControlColor : options.WindowColor;
                 Color foreColor = ReadOnly ? options.ControlTextColor : options.WindowTextColor;

@@ -1,9 +1,9 @@
 /*
- * A track bar that follows the shared appearance settings, or a per-instance options object. On
- * every paint message it checks its colours: the back colour is taken from the parent, so the bar
- * blends into the panel it sits on (the control colour when it has no parent or a see-through
- * one), and the fore colour is the control text colour. A stale colour is assigned before that
- * paint goes ahead, as in the other Custom* controls.
+ * A track bar that follows the shared appearance settings. On every paint message it checks its
+ * colours: the back colour is taken from the parent, so the bar blends into the panel it sits on
+ * (the control colour when it has no parent or a see-through one), and the fore colour is the
+ * control text colour. A stale colour is assigned before that paint goes ahead, as in the other
+ * Custom* controls.
  */
 using System.Drawing;
 using System.Windows.Forms;
@@ -14,33 +14,11 @@ namespace LanneRia.CustomControls
     {
         private const int WM_PAINT = 0x000F;
 
-        /// <summary>
-        /// When non-null, this is used for colours instead of the manager's shared options.
-        /// </summary>
-        private CustomControlOptions m_controlOptionsOverride = null;
-
-        public CustomTrackBar()
-        {
-        }
-
-        public CustomControlOptions ControlOptionsOverride
-        {
-            get
-            {
-                return m_controlOptionsOverride;
-            }
-            set
-            {
-                m_controlOptionsOverride = value;
-            }
-        }
-
         protected override void WndProc(ref Message m)
         {
             if (m.Msg == WM_PAINT)
             {
-                CustomControlManager manager = CustomControlManager.GetInstance();
-                CustomControlOptions options = m_controlOptionsOverride != null ? m_controlOptionsOverride : manager.CustomControlOptions;
+                CustomControlOptions options = CustomControlManager.GetInstance().CustomControlOptions;
 
                 // A track bar cannot take a see-through back colour, so a transparent parent
                 // falls back to the control colour.
