@@ -127,14 +127,8 @@ namespace LanneRia.Tests
         {
             Ui.Run(() =>
             {
-                var main = new MainForm { Size = new Size(600, 400) };
-                var dock = new DockablePanel { Dock = DockStyle.Fill };
-                main.Controls.Add(dock);
-                dock.AddPanel(Part("Alpha"), DockablePanelLocation.Middle);
-                dock.AddPanel(Part("Beta"), DockablePanelLocation.Right);
-                dock.AddPanel(Part("Gamma"), DockablePanelLocation.Bottom);
-                main.Show();
-                Application.DoEvents();
+                MainForm main;
+                DockablePanel dock = ThreePanels(out main);
                 Assert.True(dock.IsUsingSplitterPanels);
                 DockablePanel top = dock.GetChildDockPanels()[0];
                 Assert.Equal(new[] { "Alpha", "Beta" }, top.GetChildDockPanels().Select(p => p.GetChildPanel().Name));
@@ -164,10 +158,10 @@ namespace LanneRia.Tests
             return (dock.IsUsingSplitterPanels ? "split(" : "tabs(") + inner + ")";
         }
 
-        // rows(columns(Alpha, Beta), Gamma) on a shown form; Gamma's header is then dropped on target(top, gamma).
-        static string DropGamma(Func<DockablePanel, DockablePanel, Control> target)
+        // rows(columns(Alpha, Beta), Gamma) on a shown form.
+        static DockablePanel ThreePanels(out MainForm main)
         {
-            var main = new MainForm { Size = new Size(600, 400) };
+            main = new MainForm { Size = new Size(600, 400) };
             var dock = new DockablePanel { Dock = DockStyle.Fill };
             main.Controls.Add(dock);
             dock.AddPanel(Part("Alpha"), DockablePanelLocation.Middle);
@@ -175,9 +169,17 @@ namespace LanneRia.Tests
             dock.AddPanel(Part("Gamma"), DockablePanelLocation.Bottom);
             main.Show();
             Application.DoEvents();
+            return dock;
+        }
+
+        // Gamma's header is dropped on target(top), where top holds columns(Alpha, Beta).
+        static string DropGamma(Func<DockablePanel, Control> target)
+        {
+            MainForm main;
+            DockablePanel dock = ThreePanels(out main);
             DockablePanel gamma = dock.GetChildDockPanels()[1];
             typeof(Control).GetMethod("OnDragDrop", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(
-                target(dock.GetChildDockPanels()[0], gamma), new object[] { new DragEventArgs(new DataObject(gamma), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
+                target(dock.GetChildDockPanels()[0]), new object[] { new DragEventArgs(new DataObject(gamma), 0, 0, 0, DragDropEffects.Move, DragDropEffects.Move) });
             string layout = Layout(dock) + (dock.HeaderVisible ? " with header" : "");
             // The moved windows' events are taken here, not by the next test's thread.
             DateTime until = DateTime.Now.AddMilliseconds(300);
@@ -189,10 +191,10 @@ namespace LanneRia.Tests
         [Fact]
         public void Dock_DropOnAHeaderMakesTabsAndOnAnEdgeSplits()
         {
-            Assert.Equal("split(tabs(Alpha, Gamma), Beta)", Ui.Run(() => DropGamma((top, gamma) => Ui.Get<Control>(top.GetChildDockPanels()[0], "m_header"))));
-            Assert.Equal("split(Alpha, split(Beta, Gamma))", Ui.Run(() => DropGamma((top, gamma) => Ui.Get<Control>(top.GetChildDockPanels()[1], "m_rightDockPanel"))));
+            Assert.Equal("split(tabs(Alpha, Gamma), Beta)", Ui.Run(() => DropGamma(top => Ui.Get<Control>(top.GetChildDockPanels()[0], "m_header"))));
+            Assert.Equal("split(Alpha, split(Beta, Gamma))", Ui.Run(() => DropGamma(top => Ui.Get<Control>(top.GetChildDockPanels()[1], "m_rightDockPanel"))));
             // the edge of the columns that Gamma leaves: they take the whole panel, and Gamma goes beside them
-            Assert.Equal("split(split(Alpha, Beta), Gamma)", Ui.Run(() => DropGamma((top, gamma) => Ui.Get<Control>(top, "m_rightDockPanel"))));
+            Assert.Equal("split(split(Alpha, Beta), Gamma)", Ui.Run(() => DropGamma(top => Ui.Get<Control>(top, "m_rightDockPanel"))));
         }
 
         [Fact]
