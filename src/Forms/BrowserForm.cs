@@ -619,7 +619,7 @@ namespace LanneRia.Forms
                         {
                             if (!item.IsDirectory)
                             {
-                                sb.Append(item.Text);
+                                sb.Append(item.IsShortcut ? item.FullName : item.Text);
                                 sb.Append(";");
                             }
                         }

@@ -300,6 +300,10 @@ namespace LanneRia.Tests
             Assert.Equal(P("sub"), folder);
             Assert.Equal(new[] { "sub", "to sub", "a.txt", "b.txt", "to a" }, files);
             Assert.Equal(P("a.txt"), file);
+            string[] many = null;
+            Assert.True(Ui.Run(() => OnMain(m => m.ShowMultiOpenFileDialog(dir, Filter, 0, out many)),
+                f => { Select(f, "b.txt"); ((ListView)Named(f, "m_browserListView")).Items.Cast<ListViewItem>().Last().Selected = true; Ui.Click(f, "Open"); }));
+            Assert.Equal(new[] { P("b.txt"), P("a.txt") }, many);
         }
 
         [Fact]
