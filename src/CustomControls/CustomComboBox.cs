@@ -85,6 +85,7 @@ namespace LanneRia.CustomControls
             m_controlHost.Padding = new Padding(0);
             m_controlHost.Margin = new Padding(0);
             m_controlHost.AutoSize = false;
+            m_controlHost.ControlAlign = ContentAlignment.TopLeft;
             
             m_popupControl = new CustomToolStripDropDown();
             m_popupControl.Padding = new Padding(0);
@@ -700,6 +701,7 @@ namespace LanneRia.CustomControls
                         }
 
                         m_controlHost.Control.Width = widest;
+                        m_controlHost.Size = m_listBox.Size;
                         m_popupControl.Show(this, CalculateDropPosition(), ToolStripDropDownDirection.BelowRight);
                     }
                     Invalidate();

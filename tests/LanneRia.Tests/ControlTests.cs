@@ -498,5 +498,28 @@ namespace LanneRia.Tests
             });
             Assert.Equal(new[] { "1", "green green", "'' -1", "-1" }, result);
         }
+
+        [Fact]
+        public void ComboBoxDropDownShowsEveryRowAtTheBoxWidth()
+        {
+            Rectangle[] result = Ui.Run(() =>
+            {
+                CustomComboBox combo = new CustomComboBox { Width = 300 };
+                for (char letter = 'A'; letter <= 'Z'; letter++)
+                {
+                    combo.Items.Add(letter + ":");
+                }
+                return OnForm(form =>
+                {
+                    combo.IsDroppedDown = true;
+                    Rectangle list = Ui.Get<CustomListBox>(combo, "m_listBox").Bounds;
+                    Rectangle popup = new Rectangle(Point.Empty, Ui.Get<ToolStripDropDown>(combo, "m_popupControl").Size);
+                    combo.IsDroppedDown = false;
+                    return new[] { list, popup };
+                }, combo);
+            });
+            Assert.True(result[1].Contains(result[0]), result[0] + " outside " + result[1]);
+            Assert.Equal(300, result[0].Width);
+        }
     }
 }
