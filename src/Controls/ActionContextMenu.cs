@@ -110,7 +110,7 @@ namespace LanneRia.Controls
                 if (visibleItems[i].Text == "-")
                 {
                     //Only visible if an item is on either side
-                    visibleItems[i].Visible = ((i > 0) && (visibleItems.FindIndex(i, item => item.Text != "-") >= 0) && (visibleItems[i - 1].Text != "-"));
+                    visibleItems[i].Visible = ((i > 0) && (visibleItems.FindIndex(i, delegate(MenuItem item) { return item.Text != "-"; }) >= 0) && (visibleItems[i - 1].Text != "-"));
                 }
             }
 

@@ -134,7 +134,7 @@ namespace LanneRia.Controls
 				{
 					visibleMenus[i].Visible = 
 						(i > 0) && 
-						(visibleMenus.FindIndex(i, item => !(item is ToolStripSeparator)) >= 0) && 
+						(visibleMenus.FindIndex(i, delegate(ToolStripItem item) { return !(item is ToolStripSeparator); }) >= 0) && 
 						!(visibleMenus[i - 1] is ToolStripSeparator);
 				}
 			}

@@ -195,7 +195,7 @@ namespace LanneRia.Controls
 			{
 				if ( visibleAndSeparators[ i ] is ToolStripSeparator )
 				{
-					visibleAndSeparators[ i ].Visible = ( i > 0 && visibleAndSeparators.FindIndex( i, item => !( item is ToolStripSeparator ) ) >= 0 && !( visibleAndSeparators[ i - 1 ] is ToolStripSeparator ) );
+					visibleAndSeparators[ i ].Visible = ( i > 0 && visibleAndSeparators.FindIndex( i, delegate( ToolStripItem item ) { return !( item is ToolStripSeparator ); } ) >= 0 && !( visibleAndSeparators[ i - 1 ] is ToolStripSeparator ) );
 				}
 			}
 			

@@ -593,7 +593,10 @@ namespace LanneRia.Controls
                         m_splitContainer = newPanel.m_splitContainer;
                         m_tabControl = newPanel.m_tabControl;
                         m_usingSplitter = newPanel.m_usingSplitter;
-                        m_childDockPanels.ForEach(child => child.ParentDockablePanel = this);
+                        foreach (DockablePanel child in m_childDockPanels)
+                        {
+                            child.ParentDockablePanel = this;
+                        }
                         newPanel.m_replacedBy = this;
                     }
                     else
@@ -683,7 +686,10 @@ namespace LanneRia.Controls
                     panel.m_tabControl = m_tabControl;
                     panel.m_usingSplitter = m_usingSplitter;
                     panel.m_header.Visible = !m_usingSplitter;
-                    panel.m_childDockPanels.ForEach(child => child.ParentDockablePanel = panel);
+                    foreach (DockablePanel child in panel.m_childDockPanels)
+                    {
+                        child.ParentDockablePanel = panel;
+                    }
                     this.m_splitContainer = null;
                     this.m_tabControl = null;
                     this.m_childPanel = null;

@@ -37,7 +37,8 @@ namespace LanneRia.Controls
 				// ListView's header_control field.
 				if ( ptr == IntPtr.Zero )
 				{
-					Control header = typeof( ListView ).GetField( "header_control", BindingFlags.Instance | BindingFlags.NonPublic )?.GetValue( m_parent ) as Control;
+					FieldInfo headerField = typeof( ListView ).GetField( "header_control", BindingFlags.Instance | BindingFlags.NonPublic );
+					Control header = ( headerField != null ) ? headerField.GetValue( m_parent ) as Control : null;
 					if ( header != null )
 					{
 						ptr = header.Handle;

@@ -194,7 +194,7 @@ namespace LanneRia.CustomControls
             {
                 if (visibleItems[i].Text == "-")
                 {
-                    visibleItems[i].Visible = (i > 0 && visibleItems.FindIndex(i, menuItem => menuItem.Text != "-") >= 0 && visibleItems[i - 1].Text != "-");
+                    visibleItems[i].Visible = (i > 0 && visibleItems.FindIndex(i, delegate(MenuItem menuItem) { return menuItem.Text != "-"; }) >= 0 && visibleItems[i - 1].Text != "-");
                 }
             }
 

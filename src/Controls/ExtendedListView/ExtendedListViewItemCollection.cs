@@ -249,7 +249,9 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <param name="imageIndex">The image index of the item to add.</param>
 		public ExtendedListViewItem Add(string key, string text, int imageIndex)
 		{
-			return Add(new ExtendedListViewItem(text, imageIndex) { Name = key });
+			ExtendedListViewItem item = new ExtendedListViewItem(text, imageIndex);
+			item.Name = key;
+			return Add(item);
 		}
 
 		/// <summary>
@@ -260,7 +262,9 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <param name="imageKey">The image key of the item to add.</param>
 		public ExtendedListViewItem Add(string key, string text, string imageKey)
 		{
-			return Add(new ExtendedListViewItem(text, imageKey) { Name = key });
+			ExtendedListViewItem item = new ExtendedListViewItem(text, imageKey);
+			item.Name = key;
+			return Add(item);
 		}
 
 		/// <summary>
@@ -368,7 +372,9 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <returns>The added item.</returns>
 		public ExtendedListViewItem Insert(int index, string key, string text, int imageIndex)
 		{
-			return Insert(index, new ExtendedListViewItem(text, imageIndex) { Name = key });
+			ExtendedListViewItem item = new ExtendedListViewItem(text, imageIndex);
+			item.Name = key;
+			return Insert(index, item);
 		}
 
 		/// <summary>
@@ -381,7 +387,9 @@ namespace LanneRia.Controls.ExtendedListView
 		/// <returns>The added item.</returns>
 		public ExtendedListViewItem Insert(int index, string key, string text, string imageKey)
 		{
-			return Insert(index, new ExtendedListViewItem(text, imageKey) { Name = key });
+			ExtendedListViewItem item = new ExtendedListViewItem(text, imageKey);
+			item.Name = key;
+			return Insert(index, item);
 		}
 
 		/// <summary>
