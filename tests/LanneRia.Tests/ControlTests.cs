@@ -511,10 +511,13 @@ namespace LanneRia.Tests
                 }
                 return OnForm(form =>
                 {
+                    ToolStripDropDown dropDown = Ui.Get<ToolStripDropDown>(combo, "m_popupControl");
                     combo.IsDroppedDown = true;
                     Rectangle list = Ui.Get<CustomListBox>(combo, "m_listBox").Bounds;
-                    Rectangle popup = new Rectangle(Point.Empty, Ui.Get<ToolStripDropDown>(combo, "m_popupControl").Size);
+                    Rectangle popup = new Rectangle(Point.Empty, dropDown.Size);
                     combo.IsDroppedDown = false;
+                    // The combo box keeps its drop-down out of the form; it goes with this thread.
+                    dropDown.Dispose();
                     return new[] { list, popup };
                 }, combo);
             });
