@@ -59,6 +59,7 @@ namespace LanneRia.Controls
 		private CurrentDirectoryChangedDelegate	m_currentDirectoryChanged;
 		private FolderEnteredDelegate			m_folderEntered;
 		private FileSelectedDelegate			m_fileSelected;
+		private Dictionary<ListViewItem, string>	m_shortcutPaths			= new Dictionary<ListViewItem, string>();
 		
 		#region validation methods
 
@@ -471,6 +472,7 @@ namespace LanneRia.Controls
 		private void				RefreshListView()
 		{
 			List<ListViewItem>		items						= new List<ListViewItem>();
+			Dictionary<ListViewItem, string>	shortcutPaths	= new Dictionary<ListViewItem, string>();
 			string					searchPattern				= m_fileSearchPattern;
 
 			if(m_directoriesOnly == true)
@@ -493,7 +495,11 @@ namespace LanneRia.Controls
 						// at the target path but is labelled with the shortcut's name without
 						// ".lnk", and it uses the folder-shortcut image.
 						if(Directory.Exists(shortcut.TargetPath) == true)
-							items.Add(new BrowserListViewItem(shortcut.TargetPath, true, data.Size, data.LastWriteTime, 6, System.IO.Path.GetFileNameWithoutExtension(shortcut.FullName), true));
+						{
+							BrowserListViewItem	shortcutItem	= new BrowserListViewItem(shortcut.TargetPath, true, data.Size, data.LastWriteTime, 6, System.IO.Path.GetFileNameWithoutExtension(shortcut.FullName), true);
+							shortcutPaths[shortcutItem]			= data.Path;
+							items.Add(shortcutItem);
+						}
 					}
 				}
 			}
@@ -524,7 +530,11 @@ namespace LanneRia.Controls
 						IWshRuntimeLibrary.IWshShortcut		shortcut	= (IWshRuntimeLibrary.IWshShortcut) shell.CreateShortcut(data.Path);
 
 						if(Directory.Exists(shortcut.TargetPath) == true)
-							items.Add(new BrowserListViewItem(shortcut.TargetPath, true, data.Size, data.LastWriteTime, 6, System.IO.Path.GetFileNameWithoutExtension(shortcut.FullName), true));
+						{
+							BrowserListViewItem	shortcutItem	= new BrowserListViewItem(shortcut.TargetPath, true, data.Size, data.LastWriteTime, 6, System.IO.Path.GetFileNameWithoutExtension(shortcut.FullName), true);
+							shortcutPaths[shortcutItem]			= data.Path;
+							items.Add(shortcutItem);
+						}
 						else if(File.Exists(shortcut.TargetPath) == true)
 						{
 							bool		matchingExtension			= false;
@@ -546,7 +556,11 @@ namespace LanneRia.Controls
 							// lower-cased extension equals one of the listed extensions, so a link
 							// to "a.TXT" passes for "*.txt".
 							if(matchingExtension == true || searchPatternAll == true)
-								items.Add(new BrowserListViewItem(shortcut.TargetPath, false, data.Size, data.LastWriteTime, 7, System.IO.Path.GetFileNameWithoutExtension(shortcut.FullName), true));
+							{
+								BrowserListViewItem	shortcutItem	= new BrowserListViewItem(shortcut.TargetPath, false, data.Size, data.LastWriteTime, 7, System.IO.Path.GetFileNameWithoutExtension(shortcut.FullName), true);
+								shortcutPaths[shortcutItem]			= data.Path;
+								items.Add(shortcutItem);
+							}
 						}
 					}
 					else
@@ -557,6 +571,7 @@ namespace LanneRia.Controls
 			BeginUpdate();
 		    Items.Clear();
 			Items.AddRange(items.ToArray());
+			m_shortcutPaths								= shortcutPaths;
             // Re-sorts by the current column without flipping the order; BeginUpdate and EndUpdate
             // keep the clear and refill to a single redraw.
             Sort(m_itemSorter.ColumnID, false);
@@ -807,8 +822,11 @@ namespace LanneRia.Controls
 							// The new name is placed in the current folder, so the item can be
 							// renamed but not moved elsewhere.
 							string newName										= Path2.Combine(m_listView.CurrentDirectory, textForm.EditableText);
+							string shortcutPath;
 
-							if(item.IsDirectory == true)
+							if(m_listView.m_shortcutPaths.TryGetValue(item, out shortcutPath) == true)
+								File.Move(shortcutPath, String2.BuildString(newName, System.IO.Path.GetExtension(shortcutPath)));
+							else if(item.IsDirectory == true)
 								Directory.Move(item.FullName, newName);
 							else
 								File.Move(item.FullName, newName);
@@ -875,7 +893,11 @@ namespace LanneRia.Controls
 						{
 							try
 							{
-								if(item.IsDirectory == true)
+								string shortcutPath;
+
+								if(m_listView.m_shortcutPaths.TryGetValue(item, out shortcutPath) == true)
+									File.Delete(shortcutPath);
+								else if(item.IsDirectory == true)
 									Directory.Delete(item.FullName);
 								else
 									File.Delete(item.FullName);

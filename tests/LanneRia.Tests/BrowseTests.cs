@@ -306,6 +306,26 @@ namespace LanneRia.Tests
             Assert.Equal(new[] { P("b.txt"), P("a.txt") }, many);
         }
 
+        // Rename and Delete on a listed shortcut act on the link, never on its target.
+        [Fact]
+        public void ShortcutsAreRenamedAndDeletedAsLinksLeavingTheirTargets()
+        {
+            File.WriteAllText(P("sub/t.txt"), "t");
+            File.WriteAllBytes(P("to t.lnk"), ShellLink(P("sub/t.txt")));
+            string file;
+            string[] renamed = null, deleted = null;
+            Ui.Run(() => OnMain(m => m.ShowOpenFileDialog(P("a.txt"), Filter, 0, out file)),
+                f => { Select(f, "to t"); Menu(f, "Rename"); },
+                f => { Ui.Type(Ui.Find<CustomTextBox>(f), "linked"); Ui.Click(f, "OK"); },
+                f => { renamed = Names(f); Select(f, "linked"); Menu(f, "Delete"); },
+                f => Ui.Click(f, "OK"),
+                f => { deleted = Names(f); Ui.Click(f, "Cancel"); });
+            Assert.Equal(new[] { "sub", "a.txt", "b.txt", "linked" }, renamed);
+            Assert.Equal(new[] { "sub", "a.txt", "b.txt" }, deleted);
+            Assert.True(File.Exists(P("sub/t.txt")));
+            Assert.Empty(Directory.GetFiles(dir, "*.lnk"));
+        }
+
         [Fact]
         public void NetworkListsTheServersAndTheSharesOfOne()
         {
