@@ -26,7 +26,7 @@ namespace LanneRia.Controls
 
         foreach (ToolStripItem item in contextMenu.Items)
         {
-          new ToolStripMenuItemSeparatorVisibilityExtender().SetFilterSeparators(item, true);
+          new ToolStripMenuItemSeparatorVisibilityExtender().SetFilterSeparators(item, value);
         }
       }
     }
@@ -57,7 +57,7 @@ namespace LanneRia.Controls
         {
           if (visibleItems[i] is ToolStripSeparator)
           {
-            visibleItems[i].Visible = i != 0 && i != visibleItems.Count - 1 && visibleItems[i - 1] is ToolStripSeparator == false;
+            visibleItems[i].Visible = i != 0 && i != visibleItems.Count - 1 && visibleItems[i - 1] is ToolStripSeparator == false && visibleItems.FindIndex(i, delegate(ToolStripItem item) { return !(item is ToolStripSeparator); }) != -1;
           }
         }
       }
