@@ -73,6 +73,7 @@ namespace LanneRia.Controls
 				m_dateTime = cal.Value;
 				UpdateTextBox();
 			}
+			cal.Dispose();
 		}
 		#endregion
 
