@@ -31,6 +31,10 @@ namespace LanneRia.Controls
 		{
 			if( disposing )
 			{
+				if (this.m_lowerLogBox != null)
+				{
+					TelriRo.Diagnostics.Trace2.Listener -= new Trace2Listener(this.m_lowerLogBox.WriteLine);
+				}
 				if(components != null)
 				{
 					components.Dispose();
