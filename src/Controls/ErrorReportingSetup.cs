@@ -164,8 +164,8 @@ namespace LanneRia.Controls {
                 } else {
                     if( !m_sentSuccess ) {
                         m_allowNextPageDelegate( false, m_pageTitle );
-                        MailFieldsEnabled = true;
                     }
+                    MailFieldsEnabled = true;
                 }
             }
         }
