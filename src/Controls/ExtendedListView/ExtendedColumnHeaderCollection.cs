@@ -188,6 +188,7 @@ namespace LanneRia.Controls.ExtendedListView
         public void Remove(ExtendedColumnHeader header)
         {
             int originalCount = m_columnCollection.Count;
+            header.VisibilityChanged -= column_VisibilityChanged;
             m_columnCollection.Remove(header.ID);
 
             // Update subsequent ID numbers now
@@ -220,6 +221,10 @@ namespace LanneRia.Controls.ExtendedListView
         {
             // The ID list is emptied before ColumnsCleared fires, so handlers see a CountTotal of
             // 0 while the base collection still holds the visible columns.
+            foreach (ExtendedColumnHeader header in m_columnCollection.Values)
+            {
+                header.VisibilityChanged -= column_VisibilityChanged;
+            }
             m_columnCollection.Clear();
             if (ColumnsCleared != null)
             {
