@@ -32,6 +32,7 @@ namespace LanneRia.Controls
 			{
 				selPath = fbf.SelectedPath;
 			}
+			fbf.Dispose();
 			return selPath;
 		}
 

@@ -30,6 +30,7 @@ namespace LanneRia.Controls
             {
                 stringValue = fileBrowser.SelectedPath;
             }
+            fileBrowser.Dispose();
 
             return stringValue;
         }

@@ -41,6 +41,7 @@ namespace LanneRia.Controls
       DialogResult result = folderForm.ShowDialog();
       if (result == DialogResult.OK)
         strFolder = folderForm.SelectedPath;
+      folderForm.Dispose();
               
       return strFolder;
     }
