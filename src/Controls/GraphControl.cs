@@ -205,7 +205,7 @@ namespace LanneRia.Controls
 				
 			    if ( result == DialogResult.OK ) 
 			    {
-					System.IO.Stream stream = new System.IO.FileStream( saveAsFileBrowser.SelectedPath, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite );
+					using(System.IO.Stream stream = new System.IO.FileStream( saveAsFileBrowser.SelectedPath, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite ))
 					if( stream != null )
 					{
 						ImageFormat imageFormat = ImageFormat.Png;
@@ -219,7 +219,7 @@ namespace LanneRia.Controls
 							case 5: imageFormat = ImageFormat.Bmp; break;
 							default: break;
 						}
-						Bitmap bitmap = m_graph.MasterPane.GetImage(m_graph.MasterPane.IsAntiAlias);
+						using(Bitmap bitmap = m_graph.MasterPane.GetImage(m_graph.MasterPane.IsAntiAlias))
 						bitmap.Save(stream, imageFormat);
 						stream.Close();
 					}
