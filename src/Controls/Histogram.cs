@@ -243,7 +243,7 @@ namespace LanneRia.Controls
                         }
 
                         if ( m_values.Count > 0 )
-                            { points.Add( new PointF( m_values.Count * xStep, baseY - ( m_values[ m_values.Count - 1 ] - m_smallestValue ) * heightRatio ) ); }
+                            { points.Add( new PointF( xMax, baseY - ( m_values[ m_values.Count - 1 ] - m_smallestValue ) * heightRatio ) ); }
 
                         points.Add( new PointF( xMax, yMax ) );
 
