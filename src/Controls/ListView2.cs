@@ -24,6 +24,8 @@ namespace LanneRia.Controls
 			
 			private ListView2 m_parent;
 			
+			private ActionContextMenuStrip m_menuStrip;
+			
 			public HeaderControl( ListView2 parent )
 			{
 				m_parent = parent;
@@ -64,7 +66,13 @@ namespace LanneRia.Controls
 						
 						ListViewColumnDefinition[] currentDefinition = m_parent.RetrieveColumnDefinitions();
 						
+						if ( m_menuStrip != null )
+						{
+							m_menuStrip.Dispose();
+						}
+						
 						ActionContextMenuStrip menuStrip = new ActionContextMenuStrip();
+						m_menuStrip = menuStrip;
 						bool found;
 						foreach( ColumnHeader header in availableHeaders )
 						{
@@ -283,7 +291,10 @@ namespace LanneRia.Controls
 				{
 					for( int j = 0; j < Columns.Count; j++ )
 					{
-						row.Append( item.SubItems[ j ].Text );
+						if ( j < item.SubItems.Count )
+						{
+							row.Append( item.SubItems[ j ].Text );
+						}
 						row.Append( separator );
 					}
 				}
@@ -384,29 +395,35 @@ namespace LanneRia.Controls
 				{
 					BeginSelectionChange();
 					
-					System.Array.Sort( selectedTags );
-					
-					object tag;
-					foreach( ListViewItem item in Items )
+					try
 					{
-						tag = item.Tag;
-	
-						if ( !( tag is IComparable ) )
-						{
-							throw new ArgumentException( "tag doesn't support IComparable", "tag" );
-						}
-						
-						if ( System.Array.BinarySearch( selectedTags, tag ) >= 0 )
-						{
-							item.Selected = true;
-						}
-						else
-						{
-							item.Selected = false;
-						}
-					}
+						System.Array.Sort( selectedTags );
 					
-					EndSelectionChange();
+						object tag;
+						foreach( ListViewItem item in Items )
+						{
+							tag = item.Tag;
+	
+							if ( !( tag is IComparable ) )
+							{
+								throw new ArgumentException( "tag doesn't support IComparable", "tag" );
+							}
+						
+							if ( System.Array.BinarySearch( selectedTags, tag ) >= 0 )
+							{
+								item.Selected = true;
+							}
+							else
+							{
+								item.Selected = false;
+							}
+						}
+					
+					}
+					finally
+					{
+						EndSelectionChange();
+					}
 				}
 			}
 		}

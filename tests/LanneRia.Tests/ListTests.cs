@@ -95,6 +95,9 @@ namespace LanneRia.Tests
                 Assert.Equal("Name\tAge\nAlice\t34\nBob\t27\nCarol\t41", Copied(view));
                 view.PopSelection();
                 Assert.Equal(new[] { "Bob" }, view.SelectedItems.Cast<ListViewItem>().Select(i => i.Text));
+                view.Items.Add("Dora").Selected = true;
+                view.Items[1].Selected = false;
+                Assert.Equal("Name\tAge\nDora", Copied(view));
 
                 ExtendedListView ext = Shown(Extended(new[] { "Name", "City" }, People));
                 ext.Items[2].Visible = false;
