@@ -27,6 +27,19 @@ namespace LanneRia.Controls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                foreach (IOptionsFormControl option in this.m_options.Values)
+                {
+                    ((Control)option).Dispose();
+                }
+
+                if (this.m_autoScriptControlLabel != null)
+                {
+                    this.m_autoScriptControlLabel.Dispose();
+                }
+            }
+
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -170,6 +183,7 @@ namespace LanneRia.Controls
             if (imageList == null)
             {
                 imageList = new ImageList();
+                this.TrackCreatedImageList(imageList);
             }
 
             imageList.Images.Add(image);
@@ -185,12 +199,23 @@ namespace LanneRia.Controls
             if (imageList == null)
             {
                 imageList = new ImageList();
+                this.TrackCreatedImageList(imageList);
             }
 
             imageList.Images.Add(image);
 
             this.m_optionsListView.SmallImageList = imageList;
             this.m_optionsListView.View = View.Details;
+        }
+
+        private void TrackCreatedImageList(ImageList imageList)
+        {
+            if (this.components == null)
+            {
+                this.components = new System.ComponentModel.Container();
+            }
+
+            this.components.Add(imageList);
         }
 
         public void AddObject(string name, object obj)
