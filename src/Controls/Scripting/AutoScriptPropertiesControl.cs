@@ -69,7 +69,7 @@ namespace LanneRia.Controls.Scripting
             GridItem parent = PropertyGrid.SelectedGridItem;
 
             // === just get the root item ===
-            while(parent.Parent != null)
+            while(parent != null && parent.Parent != null)
             { parent = parent.Parent; }
 
             if(parent != null)
@@ -95,7 +95,7 @@ namespace LanneRia.Controls.Scripting
                 GridItem parent = PropertyGrid.SelectedGridItem;
 
                 // === just get the root item ===
-                while(parent.Parent != null)
+                while(parent != null && parent.Parent != null)
                 { parent = parent.Parent; }
 
                 if(parent != null)
