@@ -321,17 +321,18 @@ namespace LanneRia.Controls.Scripting {
                 r = g = b = a = 255;
             }
 
-            ColorDialog dlg = new ColorDialog();
-            dlg.FullOpen = true;
-            dlg.CustomColors = ColorUtils.s_customColors;
-            dlg.Color = Color.FromArgb(a, r, g, b);
+            using(ColorDialog dlg = new ColorDialog()) {
+                dlg.FullOpen = true;
+                dlg.CustomColors = ColorUtils.s_customColors;
+                dlg.Color = Color.FromArgb(a, r, g, b);
 
-            DialogResult result = dlg.ShowDialog();
-            if(result == DialogResult.OK) {
-                TheValue = dlg.Color;
+                DialogResult result = dlg.ShowDialog();
+                if(result == DialogResult.OK) {
+                    TheValue = dlg.Color;
+                }
+
+                TelriRo.Drawing.ColorUtils.s_customColors = dlg.CustomColors;
             }
-
-            TelriRo.Drawing.ColorUtils.s_customColors = dlg.CustomColors;
         }
 
         /// <summary>
