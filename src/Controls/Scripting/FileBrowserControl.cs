@@ -32,6 +32,7 @@ namespace LanneRia.Controls.Scripting
                 TextBox.Text = form.SelectedPath;
                 LastSelection = form.SelectedPath;
             }
+            form.Dispose();
         }
 
         protected override void TextBox_TextChanged(object sender, EventArgs e)
