@@ -34,6 +34,8 @@ namespace LanneRia.Controls.Scripting
 				TextBox.Text = fbf.SelectedPath;
 				LastSelection = fbf.SelectedPath;
 			}
+
+			fbf.Dispose();
 		}
 
 		protected override void TextBox_TextChanged(object sender, EventArgs e)
