@@ -43,6 +43,7 @@ namespace LanneRia.Controls.Scripting
 				TextBox.Text = TelriRo.String2.BuildString( folderBrowserForm.SelectedPath , Path2.DirectorySeparatorString );
 				LastSelection = TextBox.Text;
 			}
+			folderBrowserForm.Dispose();
 		}
 
 		protected override void TextBox_TextChanged(object sender, EventArgs e)
