@@ -21,6 +21,10 @@ namespace LanneRia.Controls.Scripting
 			{
 				components.Dispose();
 			}
+			if( disposing && (m_toolTip != null) )
+			{
+				m_toolTip.Dispose();
+			}
 			base.Dispose( disposing );
 		}
 
