@@ -83,12 +83,14 @@ namespace LanneRia.Tests
             {
                 Ui.Type(Named<TextControl>(f, "text"), "typed");
                 Named<SliderControl>(f, "slider").TheValue = 7;
+                TrackBar bar = Ui.Find<TrackBar>(Named<SliderControl>(f, "slider"));
+                bar.Value += bar.SmallChange;
                 Ui.Click(f, "Apply");
                 Ui.Click(f, "Close");
             });
             Assert.Equal("typed", d.GetValue("text"));
             Assert.Equal("False", d.GetValue("boolean"));
-            Assert.Equal(7m, d.GetValue("slider"));
+            Assert.Equal(7.5m, d.GetValue("slider"));
             Assert.Equal("three", d.GetValue("list"));
             Assert.Equal(new[] { "one", "two", "three" }, d.GetItems("list"));
             Assert.False(d.GetEnabled("text"));

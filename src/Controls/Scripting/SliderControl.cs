@@ -89,7 +89,7 @@ namespace LanneRia.Controls.Scripting
          set
          {
             m_numericUpDown.Minimum = value;
-            // Scaled by the current DecimalPlaces, so DecimalPlaces must be set before the limits.
+            // Scaled by the current DecimalPlaces; setting DecimalPlaces later rescales the limits.
             // Example: DecimalPlaces 1 and Minimum -5 give a bar minimum of -50.
             m_trackBar.Minimum = (int)((new decimal(Math.Pow(10, DecimalPlaces))) * value);
          }
@@ -122,9 +122,13 @@ namespace LanneRia.Controls.Scripting
          }
          set
          {
-            // Only the box changes. The bar's limits keep their old scale until Minimum, Maximum
-            // or TheValue is set again.
+            // The bar's limits, step and value are rescaled to the new number of decimals.
             m_numericUpDown.DecimalPlaces = value;
+            decimal current = m_numericUpDown.Value;
+            this.Minimum = m_numericUpDown.Minimum;
+            this.Maximum = m_numericUpDown.Maximum;
+            this.Increment = m_numericUpDown.Increment;
+            this.TheValue = current;
          }
       }
 
@@ -137,10 +141,11 @@ namespace LanneRia.Controls.Scripting
          set
          {
             m_numericUpDown.Increment = value;
-            // The increment is not scaled. With two decimals an Increment of 1 moves the bar by 1,
-            // which is 0.01 in the box, and a fractional increment such as 0.5 casts to 0.
-            m_trackBar.SmallChange = (int)value;
-            m_trackBar.LargeChange = (int)value*5;
+            // The increment is scaled like the value. With two decimals an Increment of 1 moves the
+            // bar by 100; a step that would scale below 1 moves the bar by 1.
+            int step = Math.Max(1, (int)((new decimal(Math.Pow(10, DecimalPlaces))) * value));
+            m_trackBar.SmallChange = step;
+            m_trackBar.LargeChange = step*5;
          }
       }
 
