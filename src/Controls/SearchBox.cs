@@ -107,6 +107,16 @@ namespace LanneRia.Controls
       {
         components.Dispose();
       }
+      if( disposing )
+      {
+        Image searchImage = m_searchIcon.Image;
+        m_searchIcon.Image = null;
+        m_clearIcon.Image = null;
+        if ( searchImage != null ) searchImage.Dispose();
+        if ( m_clearImage != null ) m_clearImage.Dispose();
+        if ( m_clearImageContrast != null ) m_clearImageContrast.Dispose();
+        if ( m_clearImageDisabled != null ) m_clearImageDisabled.Dispose();
+      }
       base.Dispose( disposing );
     }
     private void InitializeComponent()
