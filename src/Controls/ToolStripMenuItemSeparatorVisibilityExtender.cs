@@ -57,9 +57,9 @@ namespace LanneRia.Controls
 				{
 					if (visibleItems[i] is ToolStripSeparator)
 					{
-						// if not the first or last visible item, and the previous item is not a separator,
+						// if not the first visible item, followed later by a visible non-separator item, and the previous item is not a separator,
 						// then make the separator visible
-						visibleItems[i].Visible = i != 0 && i != visibleItems.Count - 1 && ! (visibleItems[i - 1] is ToolStripSeparator);
+						visibleItems[i].Visible = i != 0 && visibleItems.FindIndex(i + 1, delegate(ToolStripItem item) { return !(item is ToolStripSeparator); }) >= 0 && ! (visibleItems[i - 1] is ToolStripSeparator);
 					}
 				}
 			}
