@@ -126,6 +126,7 @@ namespace LanneRia.CustomControls
 		#region Instance Methods
 		public void Collapse()
 		{
+			m_collapsed = true;
 			if(m_fullHeight == -1)
 			{
 				m_fullHeight = this.Height;
@@ -151,6 +152,7 @@ namespace LanneRia.CustomControls
 		}
 		public void Expand()
 		{
+			m_collapsed = false;
             Height = m_fullHeight;
 
 			if(m_prevAutoSize)
@@ -278,8 +280,10 @@ namespace LanneRia.CustomControls
 				int groupTop = this.FontHeight / 2; // the vertical point where the groupbox starts (at the top)
 
 				// Draw the groupbox.
-				GraphicsPath groupPath = GetGroupPath(startX, endX, groupTop);
-				e.Graphics.DrawPath(borderPen, groupPath);
+				using(GraphicsPath groupPath = GetGroupPath(startX, endX, groupTop))
+				{
+					e.Graphics.DrawPath(borderPen, groupPath);
+				}
 			}
 			finally
 			{
