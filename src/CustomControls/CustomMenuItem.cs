@@ -136,6 +136,14 @@ namespace LanneRia.CustomControls
          }
          set
          {
+            if (m_bitmap != null)
+            {
+               m_bitmap.Dispose();
+            }
+            if (m_disabledBitmap != null)
+            {
+               m_disabledBitmap.Dispose();
+            }
             m_image = value;
             if (m_image != null)
             {
@@ -151,6 +159,7 @@ namespace LanneRia.CustomControls
                // affected.
                m_disabledBitmap = new Bitmap(BITMAP_SIZE, BITMAP_SIZE, PixelFormat.Format32bppArgb);
                BitmapUtils.CopyBitmapData(clone, m_disabledBitmap);
+               clone.Dispose();
                BitmapUtils.CreateDisabledBitmap(m_disabledBitmap, (float)64, System.Drawing.Color.Black, SystemColors.Control);
             }
             else
