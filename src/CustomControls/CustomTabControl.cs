@@ -179,6 +179,7 @@ namespace LanneRia.CustomControls {
 
             // GetTabPath makes a new path on each call, so the caller disposes it.
             path.Dispose();
+            format.Dispose();
 		}
 
 		private void PaintTabPage(PaintEventArgs e) {
