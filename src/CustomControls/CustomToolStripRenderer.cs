@@ -171,7 +171,7 @@ namespace LanneRia.CustomControls
                                                       ? m_controlOptionsOverride
                                                       : manager.CustomControlOptions;
 
-            Rectangle separatorLineRect = e.Item.Bounds;
+            Rectangle separatorLineRect = new Rectangle(Point.Empty, e.Item.Size);
             Rectangle rect = new Rectangle(Point.Empty, e.Item.Size);
             FillGradientBackground(e.Graphics, rect, controlOptions.MenuColor, controlOptions.Gradient, !e.Vertical);
 
