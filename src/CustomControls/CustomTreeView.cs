@@ -22,19 +22,20 @@ namespace LanneRia.CustomControls
         protected override void OnDrawNode(DrawTreeNodeEventArgs e)
         {
             CustomControlManager cm = CustomControlManager.GetInstance();
-            if (this.BackColor != cm.CustomControlOptions.WindowColor)
+            CustomControlOptions com = this.m_controlOptionsOverride != null ? this.m_controlOptionsOverride : cm.CustomControlOptions;
+            if (this.BackColor != com.WindowColor)
             {
-                this.BackColor = cm.CustomControlOptions.WindowColor;
+                this.BackColor = com.WindowColor;
             }
-            if(this.ForeColor != cm.CustomControlOptions.WindowTextColor)
+            if(this.ForeColor != com.WindowTextColor)
             {
-                this.ForeColor = cm.CustomControlOptions.WindowTextColor;
+                this.ForeColor = com.WindowTextColor;
             }
 
             // Ensure the node color is correct
-            if (e.Node.BackColor != cm.CustomControlOptions.WindowColor)
+            if (e.Node.BackColor != com.WindowColor)
             {
-                e.Node.BackColor = cm.CustomControlOptions.WindowColor;
+                e.Node.BackColor = com.WindowColor;
             }
 
             e.DrawDefault = true;
