@@ -89,8 +89,18 @@ namespace LanneRia.Forms
             }
 			
 			// Blocks until button_Click or the control box closes the form.
-			form.ShowDialog(parent);
-			return form.SelectedButton;
+			try
+			{
+				form.ShowDialog(parent);
+				return form.SelectedButton;
+			}
+			finally
+			{
+				Image iconImage = form.m_iconBox.Image;
+				form.Dispose();
+				if (iconImage != null)
+					iconImage.Dispose();
+			}
 		}
 
 		public static DialogResult Show(string message, string title, MessageBoxButtons buttons)
@@ -297,8 +307,9 @@ namespace LanneRia.Forms
 				{
 					// Captions are measured in bold with 10 px of padding; a caption 90 px wide
 					// gives 100, above the 75 minimum, so every button becomes 100 wide.
-					SizeF size = g.MeasureString(buttonText[i],
-						new Font(button.Font, FontStyle.Bold));
+					SizeF size;
+					using (Font boldFont = new Font(button.Font, FontStyle.Bold))
+						size = g.MeasureString(buttonText[i], boldFont);
 					Size temp = size.ToSize();
 					int newButtonWidth = (temp.Width+10);
 					if (newButtonWidth > m_buttonWidth)
