@@ -41,6 +41,9 @@ namespace LanneRia.Forms {
             if (domains.Length > 0) {
                 m_domainsListBox.SetItemChecked(0, true);
             }
+            else {
+                UpdateCheckboxText();
+            }
         }
 
         public String[] GetSelectedDomains() {
