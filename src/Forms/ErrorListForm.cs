@@ -77,6 +77,7 @@ namespace LanneRia.Forms
 				}
 
 				errorListForm.ShowDialog(parent);
+				errorListForm.Dispose();
 			}
 		}
 
@@ -143,6 +144,8 @@ namespace LanneRia.Forms
 
 					ErrorReporting.ClearWatch("ErrorMessageList_titleText");
 				}
+
+				errorListForm.Dispose();
 			}
 		}
 
