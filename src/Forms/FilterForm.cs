@@ -258,6 +258,8 @@ namespace LanneRia.Forms
 				
 				m_filtersListView.SetItemChecked(i, m_selectAllBox.Checked);
 			}
+
+			m_invokeOnCheck = true;
 		}
 
 		private void m_showAllBox_CheckedChanged(object sender, EventArgs e)
@@ -304,6 +306,8 @@ namespace LanneRia.Forms
 
 				m_filtersListView.SetItemChecked(i, !m_filtersListView.GetItemChecked(i));
 			}
+
+			m_invokeOnCheck = true;
 		}
 
 		private void m_filtersListView_ItemCheck(object sender, ItemCheckEventArgs e)
