@@ -228,6 +228,8 @@ namespace LanneRia.Forms
                 }
                 m_filtersListView.SetItemChecked(i, m_selectAllBox.Checked);
             }
+
+            m_invokeOnCheck = true;
         }
 
 
@@ -267,6 +269,8 @@ namespace LanneRia.Forms
                 }
                 m_filtersListView.SetItemChecked(i, !m_filtersListView.GetItemChecked(i));
             }
+
+            m_invokeOnCheck = true;
         }
 
         private void m_filtersListView_ItemCheck(object sender, ItemCheckEventArgs e)

@@ -262,6 +262,16 @@ namespace LanneRia.Tests
                 border.ShowDialog();
             }, f => { Ui.Find<CustomCheckedListBox>(f).SetItemChecked(0, true); f.Close(); });
             Assert.Equal(new[] { "error,info", "debug", "debug,error?" }, changes);
+            // Invert Selection on an empty list leaves later ticks reported.
+            changes.Clear();
+            Ui.Run(() =>
+            {
+                FilterFormWithBorder border = new FilterFormWithBorder { ItemsInUse = new System.Collections.Specialized.StringCollection(), ShowShowAllBox = true };
+                border.Filters = filters;
+                border.OnFilterChange += changed;
+                border.ShowDialog();
+            }, f => { Ui.Click(f, "Invert Selection"); ((FilterFormWithBorder)f).ShowAll = true; Ui.Find<CustomCheckedListBox>(f).SetItemChecked(0, true); f.Close(); });
+            Assert.Single(changes);
         }
 
         [Fact]
