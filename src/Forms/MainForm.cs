@@ -47,6 +47,7 @@ namespace LanneRia.Forms
             if (m_autoCommandExecutionEnabled)
             {
                 Application.Idle += new System.EventHandler(this.Application_Idle);
+                this.Disposed += delegate { Application.Idle -= new System.EventHandler(this.Application_Idle); };
             }
         }
 
@@ -118,9 +119,11 @@ namespace LanneRia.Forms
             DialogResult dialogResult = dialog.ShowDialog(this);
             if (dialogResult != DialogResult.OK)
             {
+                dialog.Dispose();
                 return false;
             }
             selectedFilename = dialog.SelectedPath;
+            dialog.Dispose();
             return true;
         }
 
@@ -142,9 +145,11 @@ namespace LanneRia.Forms
 			DialogResult dialogResult = dialog.ShowDialog(this);
 			if (dialogResult != DialogResult.OK)
 			{
+				dialog.Dispose();
 				return false;
 			}
             selectedFilenames = dialog.SelectedPaths;
+            dialog.Dispose();
             return true;
         }
 
@@ -165,9 +170,11 @@ namespace LanneRia.Forms
             DialogResult dialogResult = dialog.ShowDialog(this);
             if (dialogResult != DialogResult.OK)
             {
+                dialog.Dispose();
                 return false;
             }
             selectedFilename = dialog.SelectedPath;
+            dialog.Dispose();
             return true;
         }
 
@@ -181,10 +188,12 @@ namespace LanneRia.Forms
 
             if (dialogResult != DialogResult.OK)
             {
+                dialog.Dispose();
                 return false;
             }
 
             selectedPath = dialog.SelectedPath;
+            dialog.Dispose();
 
             return true;
         }
@@ -236,6 +245,7 @@ namespace LanneRia.Forms
             aboutForm.AboutImage = aboutImage;
             aboutForm.Text = title;
             aboutForm.ShowDialog(this);
+            aboutForm.Dispose();
         }
 
         public void ShowExceptions(ExceptionCollection exceptions, String title)
@@ -264,9 +274,11 @@ namespace LanneRia.Forms
             DialogResult dialogResult = editTextForm.ShowDialog(this);
             if (dialogResult != DialogResult.OK)
             {
+                editTextForm.Dispose();
                 return false;
             }
             selectedText = editTextForm.EditedText;
+            editTextForm.Dispose();
             return true;
         }
 
@@ -280,9 +292,11 @@ namespace LanneRia.Forms
             DialogResult dialogResult = textSelectionForm.ShowDialog(this);
             if (dialogResult != DialogResult.OK)
             {
+                textSelectionForm.Dispose();
                 return false;
             }
             selectedText = textSelectionForm.SelectedText;
+            textSelectionForm.Dispose();
             return true;
         }
 
