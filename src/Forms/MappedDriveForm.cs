@@ -128,6 +128,7 @@ namespace LanneRia.Forms
             {
                 m_folderBox.Text = fbf.SelectedPath;
             }
+            fbf.Dispose();
         }
 
         /// <summary>
