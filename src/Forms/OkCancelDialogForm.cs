@@ -75,10 +75,11 @@ namespace LanneRia.Forms
 
 		protected override bool ProcessDialogKey( Keys keyData )
 		{
-			if( keyData == Keys.Escape )
+			if( keyData == Keys.Escape && CancelButton != m_cancelButton && m_cancelButton.Visible && m_cancelButton.Enabled )
 			{
 				DialogResult = DialogResult.Cancel;
 				Close();
+				return true;
 			}
 
 			return base.ProcessDialogKey( keyData );

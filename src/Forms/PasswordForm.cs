@@ -104,8 +104,8 @@ namespace LanneRia.Forms
 
 		#region Process Dialog Keys
 		/// <summary>
-		/// Escape closes the form with Cancel even if SetCancelAsCancelButton was never called, and
-		/// the key is still passed on to the base handling.
+		/// Escape closes the form with Cancel even if SetCancelAsCancelButton was never called; the
+		/// key is not passed on, so a set cancel button does not close the form a second time.
 		/// </summary>
 		protected override bool ProcessDialogKey(Keys keyData)
 		{
@@ -113,6 +113,7 @@ namespace LanneRia.Forms
 			{
 				this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
 				this.Close();
+				return true;
 			}
 
 			return base.ProcessDialogKey(keyData);
