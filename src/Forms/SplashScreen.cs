@@ -164,6 +164,7 @@ namespace LanneRia.Forms {
 		}
 
 		private void SplashScreen_FormClosed( object sender, FormClosedEventArgs e ) {
+			StatusManager.GetInstance().Clients.Remove( this );
 			Control.CheckForIllegalCrossThreadCalls = true;
 		}
 
@@ -175,7 +176,13 @@ namespace LanneRia.Forms {
 
 		public static SplashScreen ShowAsynch( Bitmap bitmap ) {
 			s_SplashScreen = new SplashScreen( bitmap );
-			ThreadPool.QueueUserWorkItem( new WaitCallback( SplashScreenAsync ) );
+			ManualResetEvent handleReady = new ManualResetEvent( false );
+			s_SplashScreen.HandleCreated += delegate( object sender, EventArgs e ) { handleReady.Set(); };
+			Thread thread = new Thread( new ParameterizedThreadStart( SplashScreenAsync ) );
+			thread.SetApartmentState( ApartmentState.STA );
+			thread.IsBackground = true;
+			thread.Start();
+			handleReady.WaitOne();
 			return s_SplashScreen;
 		}
 
