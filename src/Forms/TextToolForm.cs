@@ -85,6 +85,7 @@ namespace LanneRia.Forms
 			}
 			// The result is discarded because the text cannot be changed.
 			form.ShowDialog();
+			form.Dispose();
 		}
 		/// <summary>
 		/// Generates a new "copyable" description form and shows it.  The owner should be set to the
@@ -116,6 +117,7 @@ namespace LanneRia.Forms
 			// Any result other than OK, such as Cancel or closing the window, gives an empty
 			// string, so callers should check the returned result first.
 			newContents = (result == DialogResult.OK ? form.m_textBox.Text : "");
+			form.Dispose();
 			return result;
 		}
 
@@ -138,6 +140,7 @@ namespace LanneRia.Forms
 			}
 			DialogResult result = form.ShowDialog();
 			newContents = (result == DialogResult.OK ? form.m_textBox.Lines : new string[0]);
+			form.Dispose();
 			return result;
 		}
 
@@ -171,7 +174,7 @@ namespace LanneRia.Forms
             var appManager = TelriRo.Applications.ApplicationManager.GetBaseInstance();
             if (appManager != null)
             {
-                appManager.OptionsBase.TextToolFormSize = Size;
+                appManager.OptionsBase.TextToolFormSize = (WindowState == FormWindowState.Normal ? Size : RestoreBounds.Size);
             }
 	    }
 
