@@ -60,7 +60,9 @@ namespace LanneRia.Forms
 			form.TopMost = topMost;
 			form.ShowDialog();
 
-			return form.SelectedButton;
+			string selectedButton = form.SelectedButton;
+			form.Dispose();
+			return selectedButton;
 		}
 
 		public static MessageResult Show(string message, string title, MessageButtons buttons, int secondsToDisplay)
@@ -133,7 +135,9 @@ namespace LanneRia.Forms
 				{
 					// Each label is measured in bold plus 10 pixels, and m_buttonWidth only grows,
 					// so every button gets the widest width.
-					int width = g.MeasureString(buttonText[i], new System.Drawing.Font(button.Font, System.Drawing.FontStyle.Bold)).ToSize().Width + 10;
+					int width;
+					using(System.Drawing.Font boldFont = new System.Drawing.Font(button.Font, System.Drawing.FontStyle.Bold))
+						width = g.MeasureString(buttonText[i], boldFont).ToSize().Width + 10;
 					if(width > m_buttonWidth)
 						m_buttonWidth = width;
 				}
