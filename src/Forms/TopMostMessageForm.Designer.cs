@@ -26,7 +26,9 @@ namespace LanneRia.Forms
 
 			frmMsgBox.ShowDialog();
 
-			return frmMsgBox.SelectedButton;
+			string selectedButton = frmMsgBox.SelectedButton;
+			frmMsgBox.Dispose();
+			return selectedButton;
 		}
 
 		/// <summary>
@@ -71,7 +73,9 @@ namespace LanneRia.Forms
 
 			frmMsgBox.ShowDialog();
 
-			return frmMsgBox.SelectedButton;
+			string selectedButton = frmMsgBox.SelectedButton;
+			frmMsgBox.Dispose();
+			return selectedButton;
 		}
 
 		/// <summary>
