@@ -240,7 +240,7 @@ namespace LanneRia.CustomControls
                     base.WndProc(ref m);
                     User32.SendMessage(Handle, 0x14, hDC, 0);
                     SendPrintClientMsg();
-                    User32.SendMessage(Handle, 0xF, IntPtr.Zero, 0);
+                    User32.SendMessage(Handle, TelriRo.WindowsAPI.WM_PAINT, IntPtr.Zero, 0);
                     OverrideControlBorder(g);
                     m.Result = new IntPtr(1);
                     break;

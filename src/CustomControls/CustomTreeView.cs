@@ -44,7 +44,7 @@ namespace LanneRia.CustomControls
 
         protected override void WndProc(ref Message m)
         {
-            if (m.Msg == 0xF) // WM_PAINT
+            if (m.Msg == TelriRo.WindowsAPI.WM_PAINT)
             {
                 CustomControlManager cm = CustomControlManager.GetInstance();
                 CustomControlOptions com = this.m_controlOptionsOverride != null ? this.m_controlOptionsOverride : cm.CustomControlOptions;
