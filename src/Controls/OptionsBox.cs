@@ -15,7 +15,7 @@ namespace LanneRia.Controls
     /// </summary>
     public class OptionsBox : CustomUserControl
     {
-        private System.ComponentModel.IContainer components;
+        private System.ComponentModel.IContainer components = new System.ComponentModel.Container();
         private ListView2 m_optionsListView;
         private System.Windows.Forms.ColumnHeader m_columnHeader;
         private CustomPanel m_contentPanel;
@@ -182,8 +182,7 @@ namespace LanneRia.Controls
 
             if (imageList == null)
             {
-                imageList = new ImageList();
-                this.TrackCreatedImageList(imageList);
+                imageList = new ImageList(this.components);
             }
 
             imageList.Images.Add(image);
@@ -198,24 +197,13 @@ namespace LanneRia.Controls
 
             if (imageList == null)
             {
-                imageList = new ImageList();
-                this.TrackCreatedImageList(imageList);
+                imageList = new ImageList(this.components);
             }
 
             imageList.Images.Add(image);
 
             this.m_optionsListView.SmallImageList = imageList;
             this.m_optionsListView.View = View.Details;
-        }
-
-        private void TrackCreatedImageList(ImageList imageList)
-        {
-            if (this.components == null)
-            {
-                this.components = new System.ComponentModel.Container();
-            }
-
-            this.components.Add(imageList);
         }
 
         public void AddObject(string name, object obj)
