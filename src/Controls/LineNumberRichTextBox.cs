@@ -78,6 +78,11 @@ namespace LanneRia.Controls
                 m_lastNumLines = m_textBox.Lines.Length;
                 UpdateLabel();
             }
+            else if (m_textBox.WordWrap)
+            {
+                // An edit can wrap a line onto more or fewer rows without changing the number of lines.
+                UpdateLabel();
+            }
         }
 
         void m_textBox_Resize(object sender, EventArgs e)

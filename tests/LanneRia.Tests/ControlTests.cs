@@ -276,10 +276,15 @@ namespace LanneRia.Tests
                     int y = box.TextBox.GetPositionFromCharIndex(box.TextBox.GetFirstCharIndexFromLine(2)).Y + 3 - gutter.Top;
                     Send(gutter, 0x201, 1, y << 16 | 5);
                     Send(gutter, 0x202, 0, y << 16 | 5);
-                    return new[] { gutter.Text.Trim(), box.TextBox.SelectedText };
+                    string[] picked = { gutter.Text.Trim(), box.TextBox.SelectedText };
+                    // Words pasted onto the first line wrap it onto a second row, still five lines.
+                    box.TextBox.Select(6, 0);
+                    box.TextBox.SelectedText = string.Concat(Enumerable.Repeat("word ", 20));
+                    Pump(300);
+                    return new[] { picked[0], picked[1], gutter.Text.Substring(0, 4) };
                 }, box);
             });
-            Assert.Equal(new[] { "1\n2\n3\n4\n5", "line 3" }, result);
+            Assert.Equal(new[] { "1\n2\n3\n4\n5", "line 3", "1\n\n2" }, result);
         }
 
         static GraphControl NewGraph()
