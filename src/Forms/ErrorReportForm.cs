@@ -1,10 +1,11 @@
 /*
  * An error-report dialog that runs on its own STA thread with its own message loop and counts
  * down, then emails the report unless the user acts first. ShowErrorReport queues the arguments
- * with a ManualResetEvent and starts a thread. ThreadStart dequeues them, runs the form until it
- * closes and then sets the event. Showing the form starts a one-second timer if a timeout was
- * given, and a key press or View stops it for good. Send, or the end of the countdown, emails the
- * report and closes the form; Ignore only closes it.
+ * with a ManualResetEvent and starts a thread, or with three reports open only sets the event.
+ * ThreadStart dequeues them, runs the form until it closes and then sets the event. Showing the
+ * form starts a one-second timer if a timeout was given, and a key press or View stops it for
+ * good. Send, or the end of the countdown, emails the report and closes the form; Ignore only
+ * closes it.
  */
 using System;
 using System.Collections.Generic;
@@ -88,20 +89,29 @@ namespace LanneRia.Forms
 
 			try
 			{
-				// Limit the error report threads to just a few at a time.
-				if (s_threadCount < 3)
+				// Limit the error report threads to just a few at a time; a thread is counted as it is
+				// started, and a report that is not shown sets its event at once.
+				lock (s_errorQueue)
 				{
-					object[] item = { appName, title, filepath, timeOutSeconds, doneEvent };
+					if (s_threadCount < 3)
+					{
+						object[] item = { appName, title, filepath, timeOutSeconds, doneEvent };
 
-					s_errorQueue.Enqueue(item);
+						s_errorQueue.Enqueue(item);
+						s_threadCount++;
 
-					Thread _thread = Thread2.CreateThread(ThreadStart);
-					_thread.IsBackground = false;
-					_thread.Priority = ThreadPriority.Lowest;
-					// Application.Run needs an STA thread for the form; a foreground thread keeps
-					// the process alive until the report closes.
-					_thread.SetApartmentState(ApartmentState.STA);
-					_thread.Start();
+						Thread _thread = Thread2.CreateThread(ThreadStart);
+						_thread.IsBackground = false;
+						_thread.Priority = ThreadPriority.Lowest;
+						// Application.Run needs an STA thread for the form; a foreground thread keeps
+						// the process alive until the report closes.
+						_thread.SetApartmentState(ApartmentState.STA);
+						_thread.Start();
+					}
+					else
+					{
+						doneEvent.Set();
+					}
 				}
 			}
 			catch (Exception exception)
@@ -117,25 +127,27 @@ namespace LanneRia.Forms
 		/// </summary>
 		private static void ThreadStart()
 		{
-			s_threadCount++;
+			ManualResetEvent doneEvent = null;
 
 			try
 			{
-				object[] item = s_errorQueue.Dequeue();
+				object[] item;
+				lock (s_errorQueue)
+				{
+					item = s_errorQueue.Dequeue();
+				}
 				string appName = (String)item[0];
 				string title = (String)item[1];
 				string filepath = (String)item[2];
 				int timeOutSeconds = (int)item[3];
-				ManualResetEvent doneEvent = (ManualResetEvent)item[4];
+				doneEvent = (ManualResetEvent)item[4];
 
 				ErrorReportForm form = new ErrorReportForm(appName, title, filepath, timeOutSeconds);
 				form.TopMost = true;
 
-				// Blocks until the form closes; doneEvent is set only after that, and not at all
+				// Blocks until the form closes; doneEvent is set after that, or after the error
 				// if anything before it throws.
 				Application.Run(form);
-
-				doneEvent.Set();
 			}
 			catch (Exception exception)
 			{
@@ -143,7 +155,9 @@ namespace LanneRia.Forms
 			}
 			finally
 			{
-				s_threadCount--;
+				Interlocked.Decrement(ref s_threadCount);
+				if (doneEvent != null)
+					doneEvent.Set();
 			}
 		}
 
