@@ -12,8 +12,6 @@ using LanneRia.CustomControls;
 
 namespace LanneRia.Controls
 {
-  public delegate void SearchTextModifiedDelegate                   ( string value );
-
 
 	/// <summary>
 	/// A textbox specialized for searching with stylish icon for clearing.

@@ -8,8 +8,6 @@ using LanneRia.CustomControls;
 
 namespace LanneRia.Forms
 {
-	public delegate bool EditedTextValid( string editedText );
-
 	public class EditTextForm : OkCancelDialogForm 
 	{
 		#region Private Data
