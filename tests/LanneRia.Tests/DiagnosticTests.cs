@@ -70,7 +70,7 @@ namespace LanneRia.Tests
         {
             for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(100))
             {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
+                T form = Shown<T>().FirstOrDefault();
                 if (form != null)
                 {
                     return form;
