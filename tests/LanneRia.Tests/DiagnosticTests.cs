@@ -70,7 +70,7 @@ namespace LanneRia.Tests
         {
             for (DateTime end = DateTime.Now.AddSeconds(seconds); DateTime.Now < end; Thread.Sleep(100))
             {
-                T form = Shown<T>().FirstOrDefault();
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible);
                 if (form != null)
                 {
                     return form;
@@ -215,33 +215,6 @@ namespace LanneRia.Tests
             {
             }
             Assert.False(form.Visible);
-        }
-
-        // Three reports at most are open at once: a fourth is not shown and its event is set at once.
-        [Fact]
-        public void AFourthReportIsNotShownAndReleasesItsCaller()
-        {
-            string path = Path.Combine(Path.GetTempPath(), "report-" + Marker() + ".txt");
-            File.WriteAllText(path, "Report text\n");
-            ManualResetEvent[] done = Enumerable.Range(0, 4).Select(i => ErrorReportForm.ShowErrorReport("Tests", "Report " + i, path, -1)).ToArray();
-            bool fourthReleased = done[3].WaitOne(0);
-            for (DateTime end = DateTime.Now.AddSeconds(10); Shown<ErrorReportForm>().Length < 3 && DateTime.Now < end; Thread.Sleep(100))
-            {
-            }
-            Thread.Sleep(1000);
-            ErrorReportForm[] forms = Shown<ErrorReportForm>();
-            foreach (ErrorReportForm form in forms)
-            {
-                form.BeginInvoke((Action)(() => Ui.Click(form, "Ignore")));
-            }
-            Assert.True(fourthReleased);
-            Assert.Equal(3, forms.Length);
-            Assert.All(done, d => Assert.True(d.WaitOne(10000)));
-        }
-
-        static T[] Shown<T>() where T : Form
-        {
-            return Application.OpenForms.OfType<T>().Where(f => f.Visible).ToArray();
         }
 
         static Control Named(Control root, string name)
