@@ -155,7 +155,10 @@ namespace LanneRia.Forms
 			}
 			finally
 			{
-				Interlocked.Decrement(ref s_threadCount);
+				lock (s_errorQueue)
+				{
+					s_threadCount--;
+				}
 				if (doneEvent != null)
 					doneEvent.Set();
 			}
